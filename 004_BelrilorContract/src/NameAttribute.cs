@@ -1,0 +1,29 @@
+using System;
+using JetBrains.Annotations;
+
+namespace Belrilor.Contract
+{
+    /// <summary>
+    /// Represents the display name of a property, event, or public void method that takes no arguments stored in resources.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
+    public class NameAttribute : ResourceBoundAttribute
+    {
+        /// <summary>
+        /// Name calls this getter on every read, so the returned text follows the resource culture
+        /// active at that moment.
+        /// </summary>
+        [MustUseReturnValue, NotNull]
+        private readonly Func<string> _getter;
+
+        /// <summary>
+        /// Gets the name of the member.
+        /// </summary>
+        /// <value>The name of the member.</value>
+        /// <returns>
+        /// The name of the member. If there is no name, returns the string equivalent of the value.
+        /// </returns>
+        [MustUseReturnValue, NotNull]
+        public string Name { get { return _getter(); } }
+    }
+}
