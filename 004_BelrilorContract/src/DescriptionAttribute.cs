@@ -14,14 +14,14 @@ namespace Belrilor.Contract
         /// The getter is a bound resource property, so the text is fetched again on every read of
         /// Description instead of being stored.
         /// </summary>
-        [MustUseReturnValue, NotNull]
+        [NotNull]
         private readonly Func<string> _getter;
 
         /// <summary>
         /// Gets the description stored in this attribute.
         /// </summary>
         /// <returns>The description stored in this attribute.</returns>
-        [MustUseReturnValue, NotNull]
-        public string Description { get { return _getter(); } }
+        [NotNull]
+        public string Description { [MustUseReturnValue] get { return _getter(); } }
     }
 }

@@ -13,7 +13,7 @@ namespace Belrilor.Contract
         /// Name calls this getter on every read, so the returned text follows the resource culture
         /// active at that moment.
         /// </summary>
-        [MustUseReturnValue, NotNull]
+        [NotNull]
         private readonly Func<string> _getter;
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace Belrilor.Contract
         /// <returns>
         /// The name of the member. If there is no name, returns the string equivalent of the value.
         /// </returns>
-        [MustUseReturnValue, NotNull]
-        public string Name { get { return _getter(); } }
+        [NotNull]
+        public string Name { [MustUseReturnValue] get { return _getter(); } }
     }
 }

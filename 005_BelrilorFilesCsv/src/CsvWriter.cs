@@ -98,6 +98,30 @@ namespace Belrilor.Files.Csv
             initStreamWriter(stream);
         }
 
+        /// <summary>
+        /// Constructor of the class
+        /// </summary>
+        /// <param name="columnsClassType">class whose public static string fields name the columns</param>
+        /// <param name="stream">Steam on which the csv file shall be written</param>
+        public CsvWriter(Type columnsClassType, Stream stream, Encoding encoding)
+            : this(encoding)
+        {
+            initFromColClass(columnsClassType);
+            initStreamWriter(stream);
+        }
+
+        /// <summary>
+        /// Constructor of the class
+        /// </summary>
+        /// <param name="columnsClassType">class whose public static string fields name the columns</param>
+        /// <param name="path">Pth of the csv file</param>
+        public CsvWriter(Type columnsClassType, string path, Encoding encoding)
+            : this(encoding)
+        {
+            initFromColClass(columnsClassType);
+            initStreamWriter(path);
+        }
+
         /// <inheritdoc cref="CsvWriter(IList&lt;string&gt;, string)"/>
         public CsvWriter(Type columnsClassType, string path)
             : this(columnsClassType, path, Encoding.Default)
