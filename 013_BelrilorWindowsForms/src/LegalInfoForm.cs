@@ -98,6 +98,16 @@ namespace Belrilor.Windows.Forms
 
         //----------------------------------------------------------
         /// <summary>
+        /// Creates the form with the paths of the files in the LegalInfo folder beside the program.
+        /// </summary>
+        public LegalInfoForm()
+        {
+            this.InitializeComponent();
+            this.InitializePaths();
+        }
+
+        //----------------------------------------------------------
+        /// <summary>
         /// Event handler, to be called when this form is loaded
         /// </summary>
         /// <param name="sender">The sender</param>
