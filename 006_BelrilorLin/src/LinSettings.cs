@@ -76,9 +76,7 @@ namespace Belrilor.Lin
 
 		protected bool Equals(LinSettings other)
 		{
-			// Speed is compared with ==, so two distinct speed objects holding equal values count
-			// as different unless the type overloads ==.
-			return this.speed == other.Speed && this.busCoupling == other.BusCoupling;
+			return Equals(this.speed, other.Speed) && this.busCoupling == other.BusCoupling;
 		}
 		
 		public override bool Equals(object obj)

@@ -9,7 +9,7 @@ using Belrilor.Lin.Resources;
 
 namespace Belrilor.Lin.Controls
 {
-  [DefaultEvent("OnSelectionChanged")]
+  [DefaultEvent("SelectionChanged")]
   [Category("LIN")]
   public class LinSpeedControl : UserControl
   {
