@@ -74,7 +74,8 @@ namespace Belrilor.Lin
             set
             {
                 if (IsReadOnly) throw new InvalidOperationException(string.Format("Property {0} cannot be set for a read-only instance of {1}.", "Bitrate", "LinSpeed"));
-                if (value == mBitrate) return;
+                // A raw 0 equals the unset field, so it goes on to be clamped like any value out of range.
+                if (value == mBitrate && value >= MinBitrate) return;
                 // Clamps to MinBitrate..MaxBitrate, so 0 is stored as 1 and 30000 as 20000. The
                 // equality check above compares the raw value, so setting 30000 twice clamps and
                 // raises the notification both times.
