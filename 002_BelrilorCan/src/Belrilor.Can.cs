@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 using Belrilor.Can.Contract;
 
@@ -25,6 +26,39 @@ namespace Belrilor.Can {
 		private readonly ushort synchronizationJumpWidthMax;
 		private readonly ushort transceiverDelayCompensationOffsetMin;
 		private readonly ushort transceiverDelayCompensationOffsetMax;
+		/// <summary>
+		/// Initializes a new instance of the <see cref="CanBitTimingRawCapabilities"/> class.
+		/// </summary>
+		/// <param name="standardTimingMinTSeg1">Minimum time segment 1 value.</param>
+		/// <param name="standardTimingMaxTSeg1">Maximum time segment 1 value.</param>
+		/// <param name="standardTimingMinTSeg2">Minimum time segment 2 value.</param>
+		/// <param name="standardTimingMaxTSeg2">Maximum time segment 2 value.</param>
+		/// <param name="standardTimingMinSJW">Minimum synchronization jump width value.</param>
+		/// <param name="standardTimingMaxSJW">Maximum synchronization jump width value.</param>
+		/// <param name="standardTimingMinBRP">Minimum prescaler value.</param>
+		/// <param name="standardTimingMaxBRP">Maximum prescaler value.</param>
+		/// <param name="brpInfoOrZeroToDisableBTRE">Prescaler information of the controller; not used by these limits.</param>
+		/// <param name="timeSegment2WhereToSetSamplePoint75PercentOrZeroIfNotConfigurable">Sample point information of the controller; not used by these limits.</param>
+		/// <param name="supportsThreeSamples">True if triple sampling is supported.</param>
+		/// <remarks>
+		/// The transceiver delay compensation offset counts clock cycles up to the sample point, so
+		/// it ranges from 0 to the most cycles the prescaler and time segment 1 allow, i.e.
+		/// maximum prescaler * (maximum time segment 1 + 1), capped at <see cref="ushort.MaxValue"/>.
+		/// </remarks>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CanBitTimingRawCapabilities(ushort standardTimingMinTSeg1, ushort standardTimingMaxTSeg1, ushort standardTimingMinTSeg2, ushort standardTimingMaxTSeg2, ushort standardTimingMinSJW, ushort standardTimingMaxSJW, uint standardTimingMinBRP, uint standardTimingMaxBRP, uint brpInfoOrZeroToDisableBTRE, uint timeSegment2WhereToSetSamplePoint75PercentOrZeroIfNotConfigurable, bool supportsThreeSamples) {
+			trippleSamplingSupported = supportsThreeSamples;
+			prescalerMin = standardTimingMinBRP;
+			prescalerMax = standardTimingMaxBRP;
+			timeSegment1Min = standardTimingMinTSeg1;
+			timeSegment1Max = standardTimingMaxTSeg1;
+			timeSegment2Min = standardTimingMinTSeg2;
+			timeSegment2Max = standardTimingMaxTSeg2;
+			synchronizationJumpWidthMin = standardTimingMinSJW;
+			synchronizationJumpWidthMax = standardTimingMaxSJW;
+			transceiverDelayCompensationOffsetMin = 0;
+			transceiverDelayCompensationOffsetMax = (ushort)Math.Min(ushort.MaxValue, (ulong)standardTimingMaxBRP * (standardTimingMaxTSeg1 + 1u));
+		}
 		public bool TrippleSamplingSupported {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {

@@ -35,6 +35,50 @@ namespace Belrilor.Can
         private TimeSpan autoDetectTimeoutGranularity;
         private bool flexibleDataRateSupported;
         private PropertyChangedEventHandler propertyChanged;
+        /// <summary>
+        /// Initializes a new, writable instance without a controller and with no capability supported.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public CanControllerCapabilities ()
+        {
+        }
+        /// <summary>
+        /// Initializes a new, writable instance with the given capabilities.
+        /// </summary>
+        /// <param name="controllerProperties">The CAN controller properties.</param>
+        /// <param name="concurrentFrameFormatSupported">True if standard and extended frames can be used together.</param>
+        /// <param name="lowSpeedSupported">True if low speed is supported.</param>
+        /// <param name="highSpeedSupported">True if high speed is supported.</param>
+        /// <param name="listenOnlySupported">True if listen only is supported.</param>
+        /// <param name="errorFrameDetectionSupported">True if error frame detection is supported.</param>
+        /// <param name="busOffRecoverySupported">True if bus off recovery is supported.</param>
+        /// <param name="busOffRecoveryTimeoutMin">The minimum bus off recovery timeout.</param>
+        /// <param name="busOffRecoveryTimeoutMax">The maximum bus off recovery timeout.</param>
+        /// <param name="busOffRecoveryTimeoutGranularity">The granularity of the bus off recovery timeout.</param>
+        /// <param name="autoDetectSupported">True if the automatic bit rate detection is supported.</param>
+        /// <param name="autoDetectTimeoutMin">The minimum automatic bit rate detection timeout.</param>
+        /// <param name="autoDetectTimeoutMax">The maximum automatic bit rate detection timeout.</param>
+        /// <param name="autoDetectTimeoutGranularity">The granularity of the automatic bit rate detection timeout.</param>
+        /// <param name="flexibleDataRateSupported">True if flexible data rate (FD) is supported.</param>
+        [System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public CanControllerCapabilities (ICanControllerProperties controllerProperties, bool concurrentFrameFormatSupported, bool lowSpeedSupported, bool highSpeedSupported, bool listenOnlySupported, bool errorFrameDetectionSupported, bool busOffRecoverySupported, TimeSpan busOffRecoveryTimeoutMin, TimeSpan busOffRecoveryTimeoutMax, TimeSpan busOffRecoveryTimeoutGranularity, bool autoDetectSupported, TimeSpan autoDetectTimeoutMin, TimeSpan autoDetectTimeoutMax, TimeSpan autoDetectTimeoutGranularity, bool flexibleDataRateSupported)
+        {
+            this.controllerProperties = controllerProperties;
+            this.concurrentFrameFormatSupported = concurrentFrameFormatSupported;
+            this.lowSpeedSupported = lowSpeedSupported;
+            this.highSpeedSupported = highSpeedSupported;
+            this.listenOnlySupported = listenOnlySupported;
+            this.errorFrameDetectionSupported = errorFrameDetectionSupported;
+            this.busOffRecoverySupported = busOffRecoverySupported;
+            this.busOffRecoveryTimeoutMin = busOffRecoveryTimeoutMin;
+            this.busOffRecoveryTimeoutMax = busOffRecoveryTimeoutMax;
+            this.busOffRecoveryTimeoutGranularity = busOffRecoveryTimeoutGranularity;
+            this.autoDetectSupported = autoDetectSupported;
+            this.autoDetectTimeoutMin = autoDetectTimeoutMin;
+            this.autoDetectTimeoutMax = autoDetectTimeoutMax;
+            this.autoDetectTimeoutGranularity = autoDetectTimeoutGranularity;
+            this.flexibleDataRateSupported = flexibleDataRateSupported;
+        }
         [System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CanControllerCapabilities (ICanControllerCapabilities template)
         {

@@ -78,7 +78,7 @@ namespace Belrilor.Can
 						// AutoBaudrate flag is set in this instance's mode; otherwise two settings
 						// differing only in timeout compare equal. Autobaud timings never take
 						// part.
-						if ((((CanOperationModes.AutoBaudrate & OperationMode) == 0) || (BusOffRecoveryTimeout.Equals(canFdSettings.BusOffRecoveryTimeout))))
+						if ((((CanOperationModes.BusOffRecovery & OperationMode) == 0) || (BusOffRecoveryTimeout.Equals(canFdSettings.BusOffRecoveryTimeout))))
 						{
 							result = true;
 						}
@@ -173,7 +173,7 @@ namespace Belrilor.Can
 				if (mOperationMode != value)
 				{
 					CanOperationModes canOperationModes = value;
-					if (canOperationModes == CanOperationModes.Undefined)
+					if (canOperationModes == CanOperationModes.None)
 					{
 						// This tests the current mode, before assignment, so Undefined toggles the
 						// frame format: a mode without the Standard bit becomes Standard, one with

@@ -42,24 +42,24 @@ namespace Belrilor.Can
         private static void PatchOperationMode(ICanControllerCapabilities controllerCapabilities, ICanFdSettings validSettings)
         {
             CanOperationModes operationMode;
-            CanOperationModes frameFormats = CanOperationModes.StandardFrameFormat | CanOperationModes.ExtendedFrameFormat;
+            CanOperationModes frameFormats = CanOperationModes.Standard | CanOperationModes.Extended;
 
             // Keeps only the frame-format bits that were requested; with neither requested,
             // standard frames are used.
-            operationMode = (frameFormats & validSettings.OperationMode) != 0 ? (frameFormats & validSettings.OperationMode) : CanOperationModes.StandardFrameFormat;
+            operationMode = (frameFormats & validSettings.OperationMode) != 0 ? (frameFormats & validSettings.OperationMode) : CanOperationModes.Standard;
 
             // Requesting both formats on a controller that cannot run them concurrently falls back
             // to extended frames alone.
             if (!controllerCapabilities.ConcurrentFrameFormatSupported && (frameFormats & operationMode) == frameFormats)
             {
-                operationMode = CanOperationModes.ExtendedFrameFormat;
+                operationMode = CanOperationModes.Extended;
             }
 
             // Low speed stays only if requested and supported; a controller without high-speed
             // support is forced to low speed even when it was not requested.
             operationMode |= controllerCapabilities.LowSpeedSupported && ((CanOperationModes.LowSpeed & validSettings.OperationMode) != 0) ? CanOperationModes.LowSpeed : (controllerCapabilities.HighSpeedSupported ? (CanOperationModes)0 : CanOperationModes.LowSpeed);
             operationMode |= controllerCapabilities.ListenOnlySupported && ((CanOperationModes.ListenOnly & validSettings.OperationMode) != 0) ? CanOperationModes.ListenOnly : (CanOperationModes)0;
-            operationMode |= controllerCapabilities.ErrorFrameDetectionSupported && ((CanOperationModes.BusErrorFrame & validSettings.OperationMode) != 0) ? CanOperationModes.BusErrorFrame : (CanOperationModes)0;
+            operationMode |= controllerCapabilities.ErrorFrameDetectionSupported && ((CanOperationModes.ErrorFrameDetection & validSettings.OperationMode) != 0) ? CanOperationModes.ErrorFrameDetection : (CanOperationModes)0;
             operationMode |= controllerCapabilities.BusOffRecoverySupported && ((CanOperationModes.BusOffRecovery & validSettings.OperationMode) != 0) ? CanOperationModes.BusOffRecovery : (CanOperationModes)0;
 
             validSettings.OperationMode = operationMode;

@@ -1,9 +1,5 @@
 using System;
-using UIHelpers;
-using OemSettings;
 using Belrilor.Can.Contract;
-using DotNetHelpers;
-using Belrilor.Can.Exceptions;
 using System.Runtime.CompilerServices;
 
 namespace Belrilor.Can

@@ -37,5 +37,13 @@ namespace Belrilor.Can.Contract
         /// Enables bus off recovery.
         /// </summary>
         BusOffRecovery = 0x20,
+        /// <summary>
+        /// CRC over the data field.
+        /// </summary>
+        DataFieldCrc = 0x40,
+        /// <summary>
+        /// CAN FD frames only.
+        /// </summary>
+        CanFDOnly = 0x80,
     }
 }

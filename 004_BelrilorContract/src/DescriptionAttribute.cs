@@ -18,6 +18,16 @@ namespace Belrilor.Contract
         private readonly Func<string> _getter;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="DescriptionAttribute"/> class.
+        /// </summary>
+        /// <param name="resourceType">Type which owns the resource property, typically typeof(Resources).</param>
+        /// <param name="resourceName">Name of the resource property holding the description.</param>
+        public DescriptionAttribute([NotNull] Type resourceType, [NotNull] string resourceName)
+        {
+            _getter = BindResourceProperty<string>(resourceType, resourceName);
+        }
+
+        /// <summary>
         /// Gets the description stored in this attribute.
         /// </summary>
         /// <returns>The description stored in this attribute.</returns>

@@ -17,6 +17,16 @@ namespace Belrilor.Contract
         private readonly Func<string> _getter;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="NameAttribute"/> class.
+        /// </summary>
+        /// <param name="resourceType">Type which owns the resource property, typically typeof(Resources).</param>
+        /// <param name="resourceName">Name of the resource property holding the name.</param>
+        public NameAttribute([NotNull] Type resourceType, [NotNull] string resourceName)
+        {
+            _getter = BindResourceProperty<string>(resourceType, resourceName);
+        }
+
+        /// <summary>
         /// Gets the name of the member.
         /// </summary>
         /// <value>The name of the member.</value>

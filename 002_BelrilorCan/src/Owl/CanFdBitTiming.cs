@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Belrilor.Can.Common;
 using Belrilor.Can.Contract;
 
 #if CiaOwl
