@@ -74,7 +74,7 @@ namespace Belrilor.StandaloneConfig
             FlexRayController clone = new FlexRayController();
             clone.Enabled = this.Enabled;
             clone.Number = this.Number;
-            clone.BusName = this.BusName;
+            clone.Name = this.Name;
             // Assigning through the property raises a change notification on the new clone.
             clone.IniFilePath = this.IniFilePath;
             return clone;

@@ -846,9 +846,10 @@ namespace Belrilor.StandaloneConfig
                 {
                     UserFile entry = (UserFile)current.Clone();
 
-                    // The clone's ReferencingFeatures are rebuilt against the clone's own
-                    // features, found by name, so the copy does not point back into this
-                    // instance's Feature objects. Features must already be cloned above for
+                    // The clone's ReferencingFeatures (copied by UserFile.Clone) are rebuilt
+                    // against the clone's own features, found by name, so the copy does not point
+                    // back into this instance's Feature objects.
+                    entry.ReferencingFeatures.Clear(); Features must already be cloned above for
                     // GetFeature to find them; if no feature of that name exists, GetFeature
                     // returns null and that null is added.
                     foreach (Feature currentFeature in current.ReferencingFeatures)
@@ -865,6 +866,7 @@ namespace Belrilor.StandaloneConfig
                 foreach (UserFile current in Drivers)
                 {
                     UserFile entry = (UserFile)current.Clone();
+                    entry.ReferencingFeatures.Clear();
 
                     // Drivers repeat the file step: referenced features are resolved by name
                     // within the clone, so a name missing from Features yields a null entry.

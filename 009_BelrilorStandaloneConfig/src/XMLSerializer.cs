@@ -117,14 +117,14 @@ namespace Belrilor.StandaloneConfig
             // The stored format version is overwritten with the executing assembly's version on
             // every save, so the caller's config object is changed as a side effect and a file
             // always records the version of the writer, not of the loaded file.
-            deviceConfig.FormatVersion = new Version(Assembly.GetExecutingAssembly().GetName().Version.ToString());
+            deviceConfig.BinaryFormatVersion = new Version(Assembly.GetExecutingAssembly().GetName().Version.ToString());
 
             xmlWriter.WriteStartElement("DeviceConfig");
             {
                 // Format version
                 xmlWriter.WriteStartElement("FormatVersion");
                 {
-                    xmlWriter.WriteString(deviceConfig.FormatVersion.ToString());
+                    xmlWriter.WriteString(deviceConfig.BinaryFormatVersion.ToString());
                 }
                 xmlWriter.WriteEndElement();
 
@@ -169,7 +169,7 @@ namespace Belrilor.StandaloneConfig
                 xmlWriter.WriteStartElement("DownloadFlags");
                 {
                     // Verify
-                    xmlWriter.WriteAttributeString("Verify", deviceConfig.Verify.ToString());
+                    xmlWriter.WriteAttributeString("Verify", deviceConfig.VerifyDownload.ToString());
 
                     // UserFilesOnly
                     xmlWriter.WriteAttributeString("UserFilesOnly", deviceConfig.UserFilesOnly.ToString());

@@ -29,12 +29,13 @@ namespace Belrilor.StandaloneConfig
             WriteElement(writer, "ID", application.ID.ToString());
             WriteElement(writer, "DeviceType", application.DeviceType.ToString());
             WriteElement(writer, "ReqiredFwVersion", application.FirmwareVersion.ToString());
-            // RfsVersion may be null; the element is still written, empty, so the section keeps
-            // the same set of children.
-            WriteElement(writer, "ReqiredRfsVersion", application.RfsVersion == null ? string.Empty : application.RfsVersion.ToString());
+            // RootFileSystemVersion may be null; the element is still written, empty, so the
+            // section keeps the same set of children.
+            WriteElement(writer, "ReqiredRfsVersion", application.RootFileSystemVersion == null ? string.Empty : application.RootFileSystemVersion.ToString());
             WriteElement(writer, "ReqiredDriverVersion", application.DriverVersion.ToString());
 
-            SerializeOrigin(application.Origin, writer);
+            // An application not loaded from a file gets the origin of this save.
+            SerializeOrigin(application.Origin ?? new ApplicationOrigin(), writer);
 
             StartSection(writer, "Name");
             writer.WriteString(application.Name);
@@ -67,11 +68,11 @@ namespace Belrilor.StandaloneConfig
             CloseSection(writer);
 
             StartSection(writer, "Drivers");
-            // Drivers and Files share SerializeUserFile, so a change to that element layout
+            // Drivers and Files share WriteFile, so a change to that element layout
             // affects both sections.
             foreach (var userFile in application.Drivers)
             {
-                SerializeUserFile(userFile, writer);
+                WriteFile(userFile, writer);
             }
             CloseSection(writer);
 
@@ -92,14 +93,14 @@ namespace Belrilor.StandaloneConfig
             StartSection(writer, "IoPorts");
             foreach (var ioPort in application.IoPorts)
             {
-                SerializeIoPort(ioPort, writer);
+                WriteIoPort(ioPort, writer);
             }
             CloseSection(writer);
 
             StartSection(writer, "Files");
             foreach (var userFile in application.Files)
             {
-                SerializeUserFile(userFile, writer);
+                WriteFile(userFile, writer);
             }
             CloseSection(writer);
 
@@ -130,14 +131,14 @@ namespace Belrilor.StandaloneConfig
         {
             StartSection(writer, "Origin");
 
-            WriteElement(writer, "ToolName", origin.ToolName);
-            WriteElement(writer, "ToolVersion", origin.ToolVersion.ToString());
-            WriteElement(writer, "MachineName", origin.MachineName);
-            WriteElement(writer, "UserDomainName", origin.UserDomainName);
-            WriteElement(writer, "UserName", origin.UserName);
+            writer.WriteAttributeString("ToolName", origin.ToolName);
+            writer.WriteAttributeString("ToolVersion", origin.ToolVersion.ToString());
+            writer.WriteAttributeString("MachineName", origin.MachineName);
+            writer.WriteAttributeString("UserDomainName", origin.UserDomainName);
+            writer.WriteAttributeString("UserName", origin.UserName);
             // The invariant culture keeps the time stamp format independent of the machine's
             // regional settings.
-            WriteElement(writer, "TimeStamp", origin.TimeStamp.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("TimeStamp", origin.TimeStamp.ToString(CultureInfo.InvariantCulture));
 
             CloseSection(writer);
         }
@@ -156,10 +157,10 @@ namespace Belrilor.StandaloneConfig
         {
             StartSection(writer, "License");
 
-            WriteElement(writer, "ID", license.ID.ToString());
-            WriteElement(writer, "Name", license.Name.ToString());
+            writer.WriteAttributeString("ID", license.ID.ToString());
+            writer.WriteAttributeString("Name", license.Name.ToString());
             // Flags are written as hexadecimal padded to eight digits, e.g. 0x0000001A for 26.
-            WriteElement(writer, "Flags", String.Format("0x{0:X8}", license.Flags));
+            writer.WriteAttributeString("Flags", String.Format("0x{0:X8}", license.Flags));
 
             // Only the feature names are written here, as references to the entries in the
             // Features section.
@@ -167,7 +168,7 @@ namespace Belrilor.StandaloneConfig
             foreach (var feature in license.ReferencingFeatures)
             {
                 StartSection(writer, "FeatureRef");
-                WriteElement(writer, "Name", feature.Name);
+                writer.WriteAttributeString("Name", feature.Name);
                 CloseSection(writer);
             }
             CloseSection(writer);
@@ -183,13 +184,13 @@ namespace Belrilor.StandaloneConfig
         {
             StartSection(writer, "BusController");
 
-            // The attribute must be written right after the element is opened and before any child
+            // The attributes must be written right after the element is opened and before any child
             // element, because XmlWriter allows attributes only at that point.
             writer.WriteAttributeString("BusType", controller.BusType.ToString());
 
-            WriteElement(writer, "Number", controller.Number.ToString());
-            WriteElement(writer, "Name", controller.Name);
-            WriteElement(writer, "Enabled", controller.Enabled.ToString());
+            writer.WriteAttributeString("Number", controller.Number.ToString());
+            writer.WriteAttributeString("Name", controller.Name);
+            writer.WriteAttributeString("Enabled", controller.Enabled.ToString());
 
             // The bus type is converted to a string so the switch can match its name; the cases
             // are compared exactly, including case.
@@ -198,16 +199,16 @@ namespace Belrilor.StandaloneConfig
             switch (controllerBusType)
             {
                 case "EtherCAT":
-                    SerializeEtherCatController(controller, writer);
+                    WriteEtherCatNode(controller, writer);
                     break;
                 case "LIN":
-                    SerializeLinController(controller, writer);
+                    WriteLinNode(controller, writer);
                     break;
                 case "CAN":
-                    SerializeCanController(controller, writer);
+                    WriteCanNode(controller, writer);
                     break;
                 case "FlexRay":
-                    SerializeFlexRayController(controller, writer);
+                    WriteFlexRayNode(controller, writer);
                     break;
                 default:
                     // An unknown bus type stops serialization with an exception, leaving the

@@ -27,7 +27,7 @@ namespace Belrilor.StandaloneConfig
 			}
 			// WriteAttribute is used here instead of XmlWriter.WriteAttributeString, as for file
 			// paths, because the value goes through a cast to string first.
-			WriteAttribute(writer, "IniFile", (string)flexRayController.IniFile);
+			WriteAttribute(writer, "IniFile", (string)flexRayController.IniFilePath);
 		}
 
 		/// <summary>
@@ -81,14 +81,11 @@ namespace Belrilor.StandaloneConfig
 			if (canController == null)
 				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, (object)typeof(CanController)));
 			XmlWriter xmlWriter = (XmlWriter)writer;
-			// The cast assumes every CanController carries FD settings in ExtendedProperties; any
-			// other object there throws InvalidCastException before anything is written for this
-			// node.
-			ICanFdSettings canFdSettings = (ICanFdSettings)canController.ExtendedProperties;
+			ICanFdSettings canFdSettings = (ICanFdSettings)canController.Settings;
 			// Operation modes and the recovery timeout are written as attributes, so they must
 			// come before the first child element; XmlWriter rejects attributes once element
 			// content has started.
-			WriteOperationModes(canFdSettings.OperationModes, xmlWriter);
+			WriteOperationModes(canFdSettings.OperationMode, xmlWriter);
 			xmlWriter.WriteAttributeString("BusOffRecoveryTimeout", XmlConvert.ToString(canFdSettings.BusOffRecoveryTimeout));
 			// When any autobaud timings exist they replace the single configured timing: only the
 			// three flags are taken from Timing, and no StandardTiming or FastTiming elements are
@@ -107,7 +104,7 @@ namespace Belrilor.StandaloneConfig
 			foreach (ICanFdBitTiming canFdBitTiming in canFdSettings.AutobaudTimings)
 			{
 				xmlWriter.WriteStartElement("Timing");
-				WriteBitTiming(canFdBitTiming, xmlWriter);
+				WriteCanTiming(canFdBitTiming, xmlWriter);
 				xmlWriter.WriteEndElement();
 			}
 			xmlWriter.WriteEndElement();
@@ -120,7 +117,7 @@ namespace Belrilor.StandaloneConfig
 		/// <param name="writer">The writer.</param>
 		private static void WriteCanTiming(object timing, object writer)
 		{
-			ICanFdTiming canTiming = (ICanFdTiming)timing;
+			ICanFdBitTiming canTiming = (ICanFdBitTiming)timing;
 			XmlWriter xmlWriter = (XmlWriter)writer;
 			// These three attributes must precede the StandardTiming element because the writer is
 			// still positioned inside the open controller element's start tag.
@@ -172,7 +169,7 @@ namespace Belrilor.StandaloneConfig
 			xmlWriter.WriteAttributeString("CtrlName", rawTiming.ControllerProperties.Name);
 			// XmlConvert gives lowercase "true"/"false", while the bool.ToString() calls elsewhere
 			// give "True"/"False"; readers must accept both forms.
-			xmlWriter.WriteAttributeString("FastTiming", XmlConvert.ToString(rawTiming.IsFastTiming));
+			xmlWriter.WriteAttributeString("FastTiming", XmlConvert.ToString(rawTiming.IsFastDataTiming));
 			xmlWriter.WriteAttributeString("Prescaler", XmlConvert.ToString(rawTiming.Prescaler));
 			xmlWriter.WriteAttributeString("TS1", XmlConvert.ToString(rawTiming.TimeSegment1));
 			xmlWriter.WriteAttributeString("TS2", XmlConvert.ToString(rawTiming.TimeSegment2));
@@ -180,7 +177,7 @@ namespace Belrilor.StandaloneConfig
 			// Sampling is written by its enum name, not as a number, so renaming an enum member
 			// changes the file format.
 			xmlWriter.WriteAttributeString("Sampling", rawTiming.Sampling.ToString());
-			xmlWriter.WriteAttributeString("TDO", XmlConvert.ToString(rawTiming.TransmitterDelayOffset));
+			xmlWriter.WriteAttributeString("TDO", XmlConvert.ToString(rawTiming.TransceiverDelayCompensationOffset));
 			xmlWriter.WriteEndElement();
 		}
 
@@ -191,7 +188,7 @@ namespace Belrilor.StandaloneConfig
 		/// <param name="writer">The writer.</param>
 		private static void WriteBitTimingGeneric(object timing, object writer)
 		{
-			ICanBitTiming bitTiming = (ICanBitTiming)timing;
+			ICanBitTimingGeneric bitTiming = (ICanBitTimingGeneric)timing;
 			XmlWriter xmlWriter = (XmlWriter)writer;
 			xmlWriter.WriteStartElement("CanBitTimingGeneric");
 			xmlWriter.WriteAttributeString("BitsPerSecond", XmlConvert.ToString(bitTiming.BitsPerSecond));
@@ -229,7 +226,7 @@ namespace Belrilor.StandaloneConfig
 		{
 			writer.WriteStartElement("File");
 			writer.WriteAttributeString("LongName", file.LongName);
-			writer.WriteAttributeString("FileType", file.Type.ToString());
+			writer.WriteAttributeString("FileType", file.FileType.ToString());
 			writer.WriteAttributeString("OriginalFilename", file.OriginalFilename);
 			WriteAttribute(writer, "Path", (string)file.Path);
 			writer.WriteStartElement("StartingScript");
@@ -261,7 +258,7 @@ namespace Belrilor.StandaloneConfig
 			writer.WriteStartElement("Variables");
 			foreach (Variable variable in file.Variables)
 			{
-				WriteVariable(variable, writer);
+				SerializeVariable(variable, writer);
 			}
 			writer.WriteEndElement();
 			// This closes the File element opened at the start; the FeatureRefs and Variables

@@ -8,7 +8,6 @@ namespace Belrilor.StandaloneConfig
     using System.Runtime.CompilerServices;
     using System.Xml;
 
-    using Contract;
     using Logging;
 
     /// <summary>
@@ -35,18 +34,15 @@ namespace Belrilor.StandaloneConfig
             writer.WriteStartElement("Variable");
 
             //Name
-            writer.WriteElementString("Name", config.Name);
+            writer.WriteAttributeString("Name", config.Name);
 
-            writer.WriteElementString("DataType", config.DataType);
+            writer.WriteAttributeString("DataType", config.DataType);
 
-            writer.WriteElementString("Value", config.GetValue());
+            writer.WriteAttributeString("Value", config.Value);
 
-            // Unlike the other values, MinValue is written as an attribute of the Variable
-            // element. Attributes have to be written before any child element, which affects where
-            // this call can go.
-            writer.WriteAttributeString("MinValue", (String)config.GetMinValue());
+            writer.WriteAttributeString("MinValue", (String)config.MinValue);
 
-            writer.WriteElementString("MaxValue", config.GetMaxValue());
+            writer.WriteAttributeString("MaxValue", config.MaxValue);
 
             writer.WriteEndElement();
         }
@@ -57,9 +53,9 @@ namespace Belrilor.StandaloneConfig
             writer.WriteStartElement("Feature");
 
             //Name
-            writer.WriteElementString("Name", config.Name);
+            writer.WriteAttributeString("Name", config.Name);
 
-            writer.WriteElementString("Enabled", config.Enabled.ToString());
+            writer.WriteAttributeString("Enabled", config.Enabled.ToString());
 
             writer.WriteEndElement();
         }
@@ -70,18 +66,18 @@ namespace Belrilor.StandaloneConfig
             writer.WriteStartElement("Hook");
 
             //Event
-            writer.WriteElementString("Event", config.Event.ToString());
+            writer.WriteAttributeString("Event", config.Event.ToString());
 
             // An assembly path takes precedence: when one is set, the source path and references
             // are not written at all.
             if (!String.IsNullOrEmpty(config.AssemblyPath))
             {
-                WriteElement(writer, "AssemblyPath", config.AssemblyPath);
+                WriteAttribute(writer, "AssemblyPath", config.AssemblyPath);
             }
             //Source
-            else if (!String.IsNullOrEmpty(config.Source))
+            else if (!String.IsNullOrEmpty(config.SourcePath))
             {
-                WriteElement(writer, "SourcePath", config.Source);
+                WriteAttribute(writer, "SourcePath", config.SourcePath);
 
                 writer.WriteStartElement("References");
 
@@ -110,7 +106,7 @@ namespace Belrilor.StandaloneConfig
         {
             // Paths are stored relative to the directory of the configuration file, so the file
             // and its referenced files can be moved together.
-            value = PathHelper.GetRelativePath(value, Path.GetDirectoryName(OceFKe9F0G));
+            value = global::StandaloneConfig.PathUtility.GetRelativePath(value, Path.GetDirectoryName(configFilePath));
 
             writer.WriteElementString(name, value);
         }
@@ -122,7 +118,7 @@ namespace Belrilor.StandaloneConfig
             // With no resolver set, external DTDs and entities referenced by the file are not
             // fetched while loading.
             document.XmlResolver = null;
-            document.Load(OceFKe9F0G);
+            document.Load(configFilePath);
 
             return Deserialize(document);
         }
@@ -174,16 +170,16 @@ namespace Belrilor.StandaloneConfig
                 throw new SerializationException(String.Format("Unsupported file format V{0}. Only file formats up to V{1}.x are supported.\nPlease contact support@vendor.example for a software update.", config.BinaryFormatVersion, maxLegacyFormatVersion));
             }
 
-            config.Name = ReadString(element, "Name");
-            config.Description = ReadString(element, "Description", false, true);
-            config.FilePath = OceFKe9F0G;
+            config.Name = GetInnerText(element, "Name");
+            config.Description = GetInnerText(element, "Description", false, true);
+            config.FilePath = configFilePath;
 
             XmlNode downloadFlags = element.SelectSingleNode("DownloadFlags");
-            config.VerifyDownload = ReadFlag(downloadFlags, "Verify");
-            config.UserFilesOnly = ReadFlag(downloadFlags, "UserFilesOnly");
-            config.IgnoreEthernet = ReadFlag(downloadFlags, "IgnoreEthernet");
-            config.AllowPopupWindows = ReadFlag(downloadFlags, "AllowPopupWindows");
-            config.IgnoreTxBufferTimeBudgetWarning = ReadFlag(downloadFlags, "IgnoreTxBufferTimeBudgetWarning", true);
+            config.VerifyDownload = downloadFlags.GetAttrBool("Verify");
+            config.UserFilesOnly = downloadFlags.GetAttrBool("UserFilesOnly");
+            config.IgnoreEthernet = downloadFlags.GetAttrBool("IgnoreEthernet");
+            config.AllowPopupWindows = downloadFlags.GetAttrBool("AllowPopupWindows");
+            config.IgnoreTxBufferTimeBudgetWarning = downloadFlags.GetAttrBool("IgnoreTxBufferTimeBudgetWarning", true);
 
             // Applications is required here: if the element is missing, SelectSingleNode returns
             // null and the call on it throws. Applications keep their document order.
@@ -201,7 +197,7 @@ namespace Belrilor.StandaloneConfig
             XmlNode controlItems = element.SelectSingleNode("ControlItems");
             if (controlItems != null)
             {
-                InternalDeserializeControlItems(controlItems, config);
+                DeserializeAppDcNodes(controlItems, config);
             }
 
             return config;
@@ -217,7 +213,7 @@ namespace Belrilor.StandaloneConfig
             if (2 <= config.BinaryFormatVersion.Major)
             {
                 XmlNode origin = element.SelectSingleNode("Origin");
-                application.Origin = InternalDeserializeOrigin(origin);
+                application.Origin = DeserializeOrigin(origin);
             }
             else
             {
@@ -230,27 +226,27 @@ namespace Belrilor.StandaloneConfig
             application.FirmwareVersion = ReadValue<Version>(element, "ReqiredFwVersion");
             application.RootFileSystemVersion = ReadValue<Version>(element, "ReqiredRfsVersion", true);
             application.DriverVersion = ReadValue<Version>(element, "ReqiredDriverVersion");
-            application.DeviceType = ReadValue<DeviceType?>(element, "DeviceType", false);
-            application.Name = ReadString(element, "Name");
-            application.Description = ReadString(element, "Description", false, true);
-            application.BinaryConfigFilePath = ReadString(element, "BinConfigFilePath");
+            application.DeviceType = ReadValue<DeviceType?>(element, "DeviceType", false)?.ToString();
+            application.Name = GetInnerText(element, "Name");
+            application.Description = GetInnerText(element, "Description", false, true);
+            application.BinaryConfigFilePath = GetInnerText(element, "BinConfigFilePath");
 
             XmlNode features = element.SelectSingleNode("Features");
-            InternalDeserializeFeatures(features, application);
+            DeserializeFeatures(features, application);
 
             XmlNode licenses = element.SelectSingleNode("Licenses");
-            InternalDeserializeLicenses(licenses, application);
+            DeserializeLicenses(licenses, application);
 
             // Drivers, EthernetInterfaces and IoPorts are optional, but Files is passed on even
             // when absent, leaving the null case to the called method.
             XmlNode drivers = element.SelectSingleNode("Drivers");
             if (drivers != null)
             {
-                InternalDeserialize(drivers, application, "File", application.Drivers);
+                DeserializeDataUserFiles(drivers, application, "File", application.Drivers);
             }
 
             XmlNode busControllers = element.SelectSingleNode("BusControllers");
-            InternalDeserializeBusControllers(busControllers, application);
+            DeserializeAppBcNodes(busControllers, application);
 
             XmlNode ethernetInterfaces = element.SelectSingleNode("EthernetInterfaces");
             if (ethernetInterfaces != null)
@@ -261,14 +257,14 @@ namespace Belrilor.StandaloneConfig
             XmlNode node = element.SelectSingleNode("IoPorts");
             if (node != null)
             {
-                InternalDeserializePorts(node, application);
+                DeserializeAppIoNodes(node, application);
             }
 
             node = element.SelectSingleNode("Files");
-            InternalDeserialize(node, application, "File", application.Files);
+            DeserializeDataUserFiles(node, application, "File", application.Files);
 
-            XmlNode hooks = SelectNode(element, "Hooks");
-            InternalDeserializeHooks(hooks, application);
+            XmlNode hooks = GetSelection(element, "Hooks");
+            DeserializeHooks(hooks, application);
 
             return application;
         }

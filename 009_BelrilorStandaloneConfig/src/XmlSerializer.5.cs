@@ -22,9 +22,9 @@ namespace Belrilor.StandaloneConfig {
                 {
                     Number = element.GetAttrUnsigned("Number"),
                     Enabled = element.GetAttrBool("Enabled"),
-                    Name = GetAttrStr(element, "Name", false),
-                    PortType = GetAttr<IoPortType>(element, "PortType", false, IoPortType.None),
-                    Direction = GetAttr<IoPortDirection>(element, "Direction", false, IoPortDirection.None),
+                    Name = GetAttribute(element, "Name", false),
+                    PortType = GetAttribute<IoPortType>(element, "PortType", false, IoPortType.None),
+                    Direction = GetAttribute<IoPortDirection>(element, "Direction", false, IoPortDirection.None),
                     SampleRate = element.GetAttrTimeSpan("SampleRate", false, TimeSpan.Zero),
                 });
             }
@@ -34,12 +34,12 @@ namespace Belrilor.StandaloneConfig {
         {
             return new ApplicationOrigin
             {
-                ToolName = GetAttrStr(e, "ToolName", false),
-                ToolVersion = GetAttrVersion(e, "ToolVersion"),
-                UserName = GetAttrStr(e, "UserName", false),
+                ToolName = GetAttribute(e, "ToolName", false),
+                ToolVersion = GetAttribute<Version>(e, "ToolVersion"),
+                UserName = GetAttribute(e, "UserName", false),
                 UserDomainName = e.GetAttrStrDef("UserDomainName", false),
                 MachineName = e.GetAttrStrDef("MachineName", false),
-                TimeStamp = GetAttrDateTimeOffset(e, "TimeStamp"),
+                TimeStamp = GetAttribute<DateTime>(e, "TimeStamp"),
             };
         }
 
@@ -57,10 +57,10 @@ namespace Belrilor.StandaloneConfig {
             // changes the XML tag that is matched.
             foreach (XmlNode element in e.SelectNodes($"./{nameof(CanControlItem)}"))
             {
-                var cmd = GetAttr<ControlCommand>(element, "Command", false, ControlCommand.None);
+                var cmd = GetAttribute<ControlCommand>(element, "Command", false, ControlCommand.None);
                 // The attribute name is spelled "ContollerNumber", and the XML must use exactly
                 // that spelling.
-                var controllerNumber = GetAttrUInt(element, "ContollerNumber");
+                var controllerNumber = GetAttribute<uint>(element, "ContollerNumber");
                 var frameId = element.GetAttrUnsigned("FrameId");
                 var standard = element.GetAttrBool("Standard");
                 var extended = element.GetAttrBool("Extended");
@@ -85,7 +85,7 @@ namespace Belrilor.StandaloneConfig {
                 // to the exception.
                 if ("FlexRay".Equals(busType))
                 {
-                    controller = DeserializeAppBcControllerFlexRay(element, name, enabled, number);
+                    controller = DeserializeFlexRayController(element, name, enabled, number);
                 }
                 else if (string.Equals("CAN", busType))
                 {
@@ -121,7 +121,7 @@ namespace Belrilor.StandaloneConfig {
                 Name = name,
                 Enabled = enabled,
                 Number = number,
-                Type = GetAttr<EtherCatControllerType>(e, "Type", true, EtherCatControllerType.Iem),
+                ControllerType = GetAttribute<EtherCatControllerType>(e, "Type", true, EtherCatControllerType.Iem),
             };
 
             return config;
@@ -135,7 +135,7 @@ namespace Belrilor.StandaloneConfig {
                 Enabled = enabled,
                 Number = number,
                 Bitrate = (ushort)(e.GetAttrUnsigned("Bitrate") & 0xFFFF),
-                BusCoupling = GetAttr<LinBusCoupling>(e, "BusCoupling", false, LinBusCoupling.Slave),
+                BusCoupling = GetAttribute<LinBusCoupling>(e, "BusCoupling", false, LinBusCoupling.Slave),
 
             };
 
@@ -158,7 +158,7 @@ namespace Belrilor.StandaloneConfig {
 
             canFdSettings.BusOffRecoveryTimeout = busoffTimeout;
 
-            canFdSettings.FastTiming = timing;
+            canFdSettings.Timing = timing;
 
             canFdSettings.AutobaudTimings = autobaudTimings;
 
@@ -166,7 +166,7 @@ namespace Belrilor.StandaloneConfig {
                 Name = name,
                 Enabled = enabled,
                 Number = number,
-                CanFd = canFdSettings,
+                Settings = canFdSettings,
             };
 
             return config;
@@ -183,16 +183,16 @@ namespace Belrilor.StandaloneConfig {
             timing = null;
             autobaudTimings = new List<ICanFdBitTiming>();
 
-            var standardTiming = DeserializeAppBcCcBtLegacy(e, controller);
+            var standardTiming = DeserializeLegacyCanBitTiming(e, controller);
             // A legacy timing returns early with a fixed Cia125KBit fast timing, so any FastTiming
             // or AutobaudTimings children on this element are ignored.
             if (standardTiming != null)
             {
                 timing = new CanFdBitTiming() {
-                    AutoDetect = e.GetAttrBool("AutoBaud", true),
-                    AutoDetectTimeout = GetAttrTimeSpanDef(e, "AutoBaudTimeout", false, TimeSpan.Zero),
+                    AutoDetectEnabled = e.GetAttrBool("AutoBaud", true),
+                    AutoDetectTimeout = e.GetAttrTimeSpan("AutoBaudTimeout", false, TimeSpan.Zero),
                     StandardTiming = standardTiming,
-                    FlexibleDataRate = GetAttrBoolDef(e, "FlexibleDataRate", true),
+                    FlexibleDataRateEnabled = e.GetAttrBool("FlexibleDataRate", true),
                     FastTiming = PredefinedCanBitTimings.Instance.Cia125KBit,
                 };
                 return;
@@ -209,7 +209,7 @@ namespace Belrilor.StandaloneConfig {
             var autoBaudTimeout = e.GetAttrTimeSpan("AutoBaudTimeout", false, TimeSpan.Zero);
             var flexibleDataRate = e.GetAttrBool("FlexibleDataRate", true);
 
-            // AssertSingleChildNode is called with true here, so on this path the AutobaudTimings
+            // GetSelection is called with true here, so on this path the AutobaudTimings
             // child is treated as required.
             autobaudTimings = DeserializeAppBcCcBtAbt(e, controller);
 
@@ -217,17 +217,17 @@ namespace Belrilor.StandaloneConfig {
             // flag. The element's own FlexibleDataRate attribute is used only when the list is
             // empty. In that case the defaults are Cia1000KBit standard and Cia500KBit fast.
             timing = new CanFdBitTiming() {
-                AutoDetect = autoBaud,
+                AutoDetectEnabled = autoBaud,
                 AutoDetectTimeout = autoBaudTimeout,
                 StandardTiming = autobaudTimings.Any() ? autobaudTimings[0].StandardTiming : (ICanBitTiming)PredefinedCanBitTimings.Instance.Cia1000KBit,
-                FlexibleDataRate = autobaudTimings.Any() ? autobaudTimings[0].FlexibleDataRate : flexibleDataRate,
+                FlexibleDataRateEnabled = autobaudTimings.Any() ? autobaudTimings[0].FlexibleDataRateEnabled : flexibleDataRate,
                 FastTiming = autobaudTimings.Any() ? autobaudTimings[0].FastTiming : (ICanBitTiming)PredefinedCanBitTimings.Instance.Cia500KBit,
             };
         }
 
         private IList<ICanFdBitTiming> DeserializeAppBcCcBtAbt(XmlNode e, uint controller) {
             var autobaudTimings = new List<ICanFdBitTiming>();
-            var autobaudTimingsNode = AssertSingleChildNode(e, "AutobaudTimings", true);
+            var autobaudTimingsNode = GetSelection(e, "AutobaudTimings", true);
             foreach (XmlNode element in autobaudTimingsNode.SelectNodes("Timing"))
             {
                 DeserializeAppBcCcBtBt(element, controller, out var timing);
@@ -248,11 +248,11 @@ namespace Belrilor.StandaloneConfig {
             var standardTimingFound = false;
 
             timing = new CanFdBitTiming();
-            timing.AutoDetect = e.GetAttrBool("AutoBaud", true);
+            timing.AutoDetectEnabled = e.GetAttrBool("AutoBaud", true);
             timing.AutoDetectTimeout = e.GetAttrTimeSpan("AutoBaudTimeout", false, TimeSpan.Zero);
-            timing.FlexibleDataRate = e.GetAttrBool("FlexibleDataRate", true);
+            timing.FlexibleDataRateEnabled = e.GetAttrBool("FlexibleDataRate", true);
 
-            standardTimingNode = AssertSingleChildNode(e, "StandardTiming", false);
+            standardTimingNode = GetSelection(e, "StandardTiming", false);
             if (standardTimingNode != null)
             {
                 standardTimingFound = true;
@@ -260,7 +260,7 @@ namespace Belrilor.StandaloneConfig {
 
                 // FastTiming is read only when StandardTiming is present. A lone FastTiming child
                 // is ignored and falls back to the default below.
-                fastTimingNode = (XmlNode)e.AssertSingleChildNode("FastTiming", false);
+                fastTimingNode = GetSelection(e, "FastTiming", false);
                 if (fastTimingNode != null)
                 {
                     timing.FastTiming = DeserializeAppBcCcBtBtbt(fastTimingNode, controller);
@@ -295,11 +295,11 @@ namespace Belrilor.StandaloneConfig {
 
             if (generic != null)
             {
-                timing = DeserializeAppBcCcBtGeneric(generic);
+                timing = DeserializeCanBitTiming(generic);
             }
             else if (raw != null)
             {
-                timing = DeserializeAppBcCcBtRaw(raw);
+                timing = DeserializeRawCanBitTiming(raw);
             }
             else
             {

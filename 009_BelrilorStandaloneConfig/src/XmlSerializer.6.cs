@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using Belrilor.Can;
 using Belrilor.Can.Contract;
 using Belrilor.Can.Contract.Controllers;
+using Belrilor.Can.Controllers;
 using Belrilor.Logging;
 
 namespace Belrilor.StandaloneConfig {
@@ -34,7 +35,7 @@ namespace Belrilor.StandaloneConfig {
             ICanControllerProperties verbose;
             
             // An unknown controller name stops deserialization instead of guessing a controller.
-            if (!SupportedControllers.TryGetValue(type, out verbose))
+            if (!PredefinedCanControllers.Instance.TryGetValue(type, out verbose))
                 throw new SerializationException(string.Format("Unknown type of CAN controller: '{0}'", type));
 
             return verbose;
@@ -77,18 +78,18 @@ namespace Belrilor.StandaloneConfig {
             if (i == null) {
                 i = PredefinedCanBitTimings.Instance.Cia125KBit;
 
-                cnsFgkncem.Error(string.Format("CAN-{0}: Failed to convert legacy CAN bitrate parameters. {1} is assumed by way of compensation.", canNumber, i));
+                logger.Error(string.Format("CAN-{0}: Failed to convert legacy CAN bitrate parameters. {1} is assumed by way of compensation.", canNumber, i));
             }
 
             return i;
         }
 
-        private FieldBusController DeserializeFlexRayController(XmlNode e, string device, bool extDataLength, uint canNumber) {
+        private FieldBusController DeserializeFlexRayController(XmlNode e, string name, bool enabled, uint number) {
             return new FlexRayController {
-                Device = device,
-                UseExtendedDataLength = extDataLength,
-                IniFile = GetAttribute(e, "IniFile", false),
-                Number = canNumber
+                Name = name,
+                Enabled = enabled,
+                IniFilePath = GetAttribute(e, "IniFile", false),
+                Number = number
             };
         }
 
@@ -157,7 +158,7 @@ namespace Belrilor.StandaloneConfig {
         private void DeserializeHooks(XmlNode app, StandaloneApplication a) {
             foreach (XmlNode hook in app.SelectNodes("Hook")) {
                 var hook2 = new Hook {
-                    Event = GetAttribute(hook, "Event"),
+                    Event = GetAttribute<Hook.DownloadEvent>(hook, "Event"),
                     AssemblyPath = GetAttribute(hook, "AssemblyPath", true),
                     SourcePath = GetAttribute(hook, "SourcePath", true),
                     SourceCode = hook.InnerText
@@ -188,7 +189,7 @@ namespace Belrilor.StandaloneConfig {
         private void DeserializeLicenses(XmlNode app, StandaloneApplication a) {
             foreach (XmlNode license in app.SelectNodes("License")) {
                 var rl = new RuntimeLicense {
-                    EthernetAddress = GetAttribute(license, "ID"),
+                    ID = GetAttribute<Guid>(license, "ID"),
                     Name = GetAttribute(license, "Name", false),
                     Flags = GetAttribute<uint>(license, "Flags")
                 };
@@ -233,7 +234,7 @@ namespace Belrilor.StandaloneConfig {
 
             if (n == null) {
                 if (!allowMissing)
-                    ThrowMissingNode(node, selector);
+                    RaiseMissingNodeException(((XmlNode)node).Name, (string)selector);
 
                 return str;
             }
@@ -267,7 +268,7 @@ namespace Belrilor.StandaloneConfig {
             var res = ((XmlNode)node).SelectSingleNode((string)selector);
 
             if (required && res == null)
-                ThrowMissingNode(node, selector);
+                RaiseMissingNodeException(((XmlNode)node).Name, (string)selector);
 
             return res;
         }
@@ -279,7 +280,7 @@ namespace Belrilor.StandaloneConfig {
             var res = ((XmlNode)node).SelectSingleNode((string)selector);
 
             if (res == null)
-                ThrowMissingNode(node, selector);
+                RaiseMissingNodeException(((XmlNode)node).Name, (string)selector);
 
             return res;
         }

@@ -2,7 +2,6 @@ using System.Text;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Belrilor.Logging.Contract;
 using Belrilor;
 using Belrilor.Can;
 
