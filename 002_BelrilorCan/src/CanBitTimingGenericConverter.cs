@@ -271,10 +271,9 @@ namespace Belrilor.Can
                     && bestPrescaler <= maximum.BitsPerSecond)
                 {
                     prescaler = bestPrescaler;
-                    // Quanta are truncated here but rounded in the search, so this split can
-                    // differ from the one that was rated and is checked against the limits once
-                    // more.
-                    var quanta = clockFrequency / (bitRate * prescaler);
+                    // Quanta are rounded as in the search, so this is the split that was rated.
+                    var divisor = bitRate * prescaler;
+                    var quanta = (clockFrequency + divisor / 2u) / divisor;
 
                     found = CalculateSegments(specifiedTiming, minimum, maximum,
                         quanta, clockTicks, isFastTiming,

@@ -3,6 +3,7 @@ namespace Belrilor.Can
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
+	using System.Linq;
 	using System.Runtime.CompilerServices;
 	using Belrilor.Can.Contract;
 
@@ -74,11 +75,11 @@ namespace Belrilor.Can
 				{
 					if (OperationMode.Equals(canFdSettings.OperationMode))
 					{
-						// The bus-off recovery timeout only takes part in equality when the
-						// AutoBaudrate flag is set in this instance's mode; otherwise two settings
-						// differing only in timeout compare equal. Autobaud timings never take
-						// part.
-						if ((((CanOperationModes.BusOffRecovery & OperationMode) == 0) || (BusOffRecoveryTimeout.Equals(canFdSettings.BusOffRecoveryTimeout))))
+						// The bus-off recovery timeout only takes part in equality when bus-off
+						// recovery is set in this instance's mode; the autobaud timings always
+						// take part, in order.
+						if ((((CanOperationModes.BusOffRecovery & OperationMode) == 0) || (BusOffRecoveryTimeout.Equals(canFdSettings.BusOffRecoveryTimeout)))
+							&& AutobaudTimings.SequenceEqual(canFdSettings.AutobaudTimings))
 						{
 							result = true;
 						}
