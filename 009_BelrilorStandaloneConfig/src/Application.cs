@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 
-using Belrilor.Can.Utility;
 using Belrilor.Can.Contract;
 
 namespace Belrilor.StandaloneConfig

@@ -848,10 +848,10 @@ namespace Belrilor.StandaloneConfig
 
                     // The clone's ReferencingFeatures (copied by UserFile.Clone) are rebuilt
                     // against the clone's own features, found by name, so the copy does not point
-                    // back into this instance's Feature objects.
-                    entry.ReferencingFeatures.Clear(); Features must already be cloned above for
-                    // GetFeature to find them; if no feature of that name exists, GetFeature
-                    // returns null and that null is added.
+                    // back into this instance's Feature objects. Features must already be cloned
+                    // above for GetFeature to find them; if no feature of that name exists,
+                    // GetFeature returns null and that null is added.
+                    entry.ReferencingFeatures.Clear();
                     foreach (Feature currentFeature in current.ReferencingFeatures)
                     {
                         entry.ReferencingFeatures.Add(result.GetFeature(currentFeature.Name));

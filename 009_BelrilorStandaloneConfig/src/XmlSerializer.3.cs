@@ -151,7 +151,7 @@ namespace Belrilor.StandaloneConfig
 			xmlWriter.WriteAttributeString("Standard", ((modes & CanOperationModes.Standard) != 0).ToString());
 			xmlWriter.WriteAttributeString("Extended", ((modes & CanOperationModes.Extended) != 0).ToString());
 			xmlWriter.WriteAttributeString("LowSpeed", ((modes & CanOperationModes.LowSpeed) != 0).ToString());
-			xmlWriter.WriteAttributeString("ErrorFrames", ((modes & CanOperationModes.ErrorFrames) != 0).ToString());
+			xmlWriter.WriteAttributeString("ErrorFrames", ((modes & CanOperationModes.ErrorFrameDetection) != 0).ToString());
 			xmlWriter.WriteAttributeString("ListenOnly", ((modes & CanOperationModes.ListenOnly) != 0).ToString());
 			xmlWriter.WriteAttributeString("BusOffRecovery", ((modes & CanOperationModes.BusOffRecovery) != 0).ToString());
 		}

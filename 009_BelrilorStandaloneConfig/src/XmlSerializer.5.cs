@@ -323,7 +323,7 @@ namespace Belrilor.StandaloneConfig {
 
             // Each true attribute sets its flag; a false or absent one leaves it clear. For
             // example, Standard and Extended set with nothing else gives Standard | Extended.
-            var opMode = (standard ? CanOperationModes.Standard : 0) | (extended ? CanOperationModes.Extended : 0) | (lowSpeed ? CanOperationModes.LowSpeed : 0) | (errorFrames ? CanOperationModes.ErrFrame : 0) | (listenOnly ? CanOperationModes.ListenOnly : 0) | (busOffRecovery ? CanOperationModes.BusOffRecovery : 0);
+            var opMode = (standard ? CanOperationModes.Standard : 0) | (extended ? CanOperationModes.Extended : 0) | (lowSpeed ? CanOperationModes.LowSpeed : 0) | (errorFrames ? CanOperationModes.ErrorFrameDetection : 0) | (listenOnly ? CanOperationModes.ListenOnly : 0) | (busOffRecovery ? CanOperationModes.BusOffRecovery : 0);
             return opMode;
         }
     }
