@@ -276,7 +276,7 @@ namespace Belrilor.StandaloneConfig
             {
                 // A missing InterfaceType is read as Lan, so interface entries without a type load
                 // as LAN interfaces.
-                EthernetInterface.EthernetInterfaceType type = ReadValue<EthernetInterface.EthernetInterfaceType>(node, "InterfaceType", false, EthernetInterface.EthernetInterfaceType.Lan);
+                EthernetInterface.EthernetInterfaceType type = GetAttribute<EthernetInterface.EthernetInterfaceType>(node, "InterfaceType", false, EthernetInterface.EthernetInterfaceType.Lan);
                 UInt32 index = ReadValue<UInt32>(node, "AddressIndex");
 
                 EthernetInterface deserializedInterface;
