@@ -1,10 +1,6 @@
 using System;
 using Belrilor;
-using Belrilor.Vci3;
-using Belrilor.Vci3.Bal;
-using Belrilor.Vci3.Bal.Can;
 using Belrilor.StandaloneDevice.Contract;
-using Belrilor.StandaloneDevice.Contract.Can;
 
 namespace Belrilor.FlexRayCcm
 {

@@ -13,7 +13,6 @@ using System.Text;
 
 // BELRILOR specific
 using Belrilor.StandaloneDevice.Contract;
-using Belrilor.StandaloneDevice.Contract.EthernetConfiguration;
 using Belrilor.Can;
 using Belrilor.Can.Contract;
 using Belrilor.Can.Contract.Controllers;
@@ -353,7 +352,7 @@ namespace Belrilor.FlexRayCcm
             }
             if (IPStatus.Success != pingStatus)
             {
-                ThrowComException(1460);  // ERROR_TIMEOUT
+                ThrowComException(1460, "The device did not answer after its reboot");  // ERROR_TIMEOUT
             }
         }
 
@@ -384,7 +383,7 @@ namespace Belrilor.FlexRayCcm
                 // Bit 9 of the controller capabilities marks CAN FD support, e.g. capabilities
                 // 0x200 gives 1 and 0x1FF gives 0.
                 byte canFDSupported = (byte)((capabilities >> 9) & 1u);
-                CanControllerCapabilities canCapab = new CanControllerCapabilities(Sja1000Can.Instance, true, (canFDSupported > 0), true, false, false, false, timeoutLowSpeed, wakeFilterTimeMax, wakeFilterTime, false, syncSeg, timeQ_min, timeQ_max, false);
+                CanControllerCapabilities canCapab = new CanControllerCapabilities(Sja1000Can.Instance, true, false, true, false, false, false, wakeFilterTimeMax, timeoutLowSpeed, wakeFilterTime, false, timeQ_min, timeQ_max, syncSeg, (canFDSupported > 0));
                 // CAN sockets are numbered from 1 in controller order.
                 int index = i + 1;
                 CanSocket canSocket = new CanSocket(index, canCapab);
@@ -478,7 +477,7 @@ namespace Belrilor.FlexRayCcm
 
         /// <summary>
         /// Maps the socket's CAN operation mode to native flags. DataFieldCrc, CanFDOnly and
-        /// ErrFrameEnabled are rejected before any flag is built, and the message names the
+        /// ErrorFrameDetection are rejected before any flag is built, and the message names the
         /// controller with its 1-based index, e.g. "CAN-1".
         /// </summary>
         private StandaloneConfig.CanControllerFlags ConvertOpModeFlags(CanOperationModes mode, int controllerIndex)
@@ -491,9 +490,9 @@ namespace Belrilor.FlexRayCcm
             {
                 throw new NotSupportedException(String.Format("{0} : {1} is not supported.", "CAN-" + controllerIndex, CanOperationModes.CanFDOnly));
             }
-            if (CanOperationModes.ErrFrameEnabled == (mode & CanOperationModes.ErrFrameEnabled))
+            if (CanOperationModes.ErrorFrameDetection == (mode & CanOperationModes.ErrorFrameDetection))
             {
-                throw new NotSupportedException(String.Format("{0} : {1} is not supported.", "CAN-" + controllerIndex, CanOperationModes.ErrFrameEnabled));
+                throw new NotSupportedException(String.Format("{0} : {1} is not supported.", "CAN-" + controllerIndex, CanOperationModes.ErrorFrameDetection));
             }
 
             // Speed is LowSpeed when that mode bit is set and HighSpeed otherwise, so exactly one
@@ -884,8 +883,9 @@ namespace Belrilor.FlexRayCcm
             }
 
             // A null result means compatible. Example: required {1.2, 2.0} with 1.5 present
-            // reports Required V2.0 and Present V1.5.
-            if (offlineVersion > presentVersion)
+            // reports Required V2.0 and Present V1.5. A device that reports no version counts
+            // as older than any required one.
+            if (0 < offlineVersion.CompareTo(presentVersion))
             {
                 minVersion = offlineVersion;
                 message = string.Format("Insufficient target device firmware version.\nRequired:\tV{0}\nPresent:\tV{1}\nPlease update the device firmware.",
