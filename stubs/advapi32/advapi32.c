@@ -31,7 +31,7 @@ static const char *hives[] = {
 };
 
 /* An open key: the handle is a pointer to its folder path. */
-typedef struct { char path[4096]; } key_t_;
+typedef struct { char path[4096]; } open_key;
 
 /* Whether the handle is a predefined key (HKEY_CLASSES_ROOT 0x80000000 to HKEY_DYN_DATA). */
 static int predefined(uintptr_t handle)
@@ -44,7 +44,7 @@ static int predefined(uintptr_t handle)
 static const char *key_path(uintptr_t handle, int sam, char *buffer, size_t size)
 {
     const char *root = getenv("BELRILOR_REGISTRY_ROOT");
-    if (!predefined(handle)) return handle ? ((key_t_ *)handle)->path : NULL;
+    if (!predefined(handle)) return handle ? ((open_key *)handle)->path : NULL;
     snprintf(buffer, size, "%s/%s/%s", root ? root : ".", (sam & KEY_WOW64_32KEY) ? "32" : "64",
              hives[(uint32_t)handle - 0x80000000u]);
     return buffer;
@@ -56,7 +56,7 @@ int RegOpenKeyExA(uintptr_t hKey, const char *lpSubKey, unsigned int ulOptions, 
     char base[4096];
     const char *parent = key_path(hKey, samDesired, base, sizeof base);
     struct stat st;
-    key_t_ *key;
+    open_key *key;
     char *c;
     (void)ulOptions;
     *phkResult = 0;
@@ -76,7 +76,7 @@ int RegOpenKeyExA(uintptr_t hKey, const char *lpSubKey, unsigned int ulOptions, 
 int RegCloseKey(uintptr_t hKey)
 {
     if (!hKey) return ERROR_INVALID_HANDLE;
-    if (!predefined(hKey)) free((key_t_ *)hKey);
+    if (!predefined(hKey)) free((open_key *)hKey);
     return ERROR_SUCCESS;
 }
 
