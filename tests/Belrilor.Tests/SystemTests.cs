@@ -20,12 +20,6 @@ namespace Belrilor.Tests
         public SystemTests()
         {
             Environment.SetEnvironmentVariable("BELRILOR_REGISTRY_ROOT", root);
-            // xunit shadow-copies the assemblies without the native library that Mono looks for beside them.
-            string shadow = Path.Combine(Path.GetDirectoryName(typeof(Registry6432).Assembly.Location), "libadvapi32.so");
-            if (!File.Exists(shadow))
-            {
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libadvapi32.so"), shadow);
-            }
         }
 
         public void Dispose()
