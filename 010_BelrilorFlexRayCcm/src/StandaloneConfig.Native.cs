@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using Belrilor.Can;
 using Belrilor.Can.Contract;
 using Belrilor.StandaloneDevice.Contract;
