@@ -525,6 +525,20 @@ namespace Belrilor.Can.Controls
 
             #endregion
 
+            #region Constructors
+
+            /// <summary>
+            /// The row keeps the timing and shows its name, so callers add it without setting the
+            /// text.
+            /// </summary>
+            public ListViewItemTiming(ICanFdBitTiming timing)
+            {
+                _timing = timing;
+                AttachName();
+            }
+
+            #endregion
+
             #region Properties
 
             public ICanFdBitTiming Timing
@@ -647,7 +661,7 @@ namespace Belrilor.Can.Controls
                     selectedItems[x] = SelectedItems[x];
                 }
 
-                // Each selected item is moved on its own. Line 610 returns as soon as an item is
+                // Each selected item is moved on its own. The check below returns as soon as an item is
                 // dropped on itself, so no later items are moved.
                 for (var g = 0; g < selectedItems.GetLength(0); g++)
                 {
@@ -678,6 +692,18 @@ namespace Belrilor.Can.Controls
                     var draggedClone = (ListViewItem)draggedItem.Clone();
                     Items.Insert(insertIndex, draggedClone);
                     Items.Remove(draggedItem);
+                }
+
+                // The owner's AutobaudTimings follow the new row order, so the saved order is the
+                // one shown and the Up and Down buttons keep working on matching indexes.
+                var owner = Parent as CanAutobaudListCtrl;
+                if (owner != null)
+                {
+                    owner.AutobaudTimings.Clear();
+                    foreach (ListViewItemTiming item in Items)
+                    {
+                        owner.AutobaudTimings.Add(item.Timing);
+                    }
                 }
             }
             #endregion

@@ -37,7 +37,7 @@ namespace Belrilor.Can.Controls
       //
       // The InitializeComponent function call is required for Windows Forms designers support.
       //
-      Template = PredefinedCanBitTimings.Instance.Cia500KBit;
+      Template = (ICanBitTimingGeneric)PredefinedCanBitTimings.Instance.Cia500KBit;
       InitializeComponent ();
       //
       mTimingCtrl.Timing = CreateTiming ();

@@ -322,9 +322,9 @@ namespace Belrilor.Can.Controls
             foreach (CanBitrate i in mCbBitrates.Items)
             {
                 // The predefined rates and the auto-detect entry are added again below, so keeping
-                // them here would duplicate them. An entry equal to AutoDetectBitrate is always
-                // treated as the auto-detect entry.
-                if (!CanBitrate.PredefinedBitrates.Contains(i) && i != AutoDetectBitrate)
+                // them here would duplicate them. An entry with the register values of
+                // AutoDetectBitrate is treated as the auto-detect entry.
+                if (!CanBitrate.PredefinedBitrates.Contains(i) && !i.Equals(AutoDetectBitrate))
                 {
                     userDefinedCanBitrates.Add(i);
                 }
@@ -414,7 +414,7 @@ namespace Belrilor.Can.Controls
 
                 // The auto-detect entry has no register values to show, so the panel is hidden and
                 // all tooltips are cleared.
-                mPnlBtrRegister.Visible = (AutoDetectBitrate != e);
+                mPnlBtrRegister.Visible = !AutoDetectBitrate.Equals(e);
                 mTextBoxBt0.Text = e.Btr0.ToString("X02");
                 mTextBoxBt1.Text = e.Btr1.ToString("X02");
 
@@ -429,7 +429,7 @@ namespace Belrilor.Can.Controls
                 mTextBoxBt0.ReadOnly = !isEditable;
                 mTextBoxBt1.ReadOnly = !isEditable;
 
-                if (AutoDetectBitrate != e)
+                if (!AutoDetectBitrate.Equals(e))
                 {
                     sTemp = string.Format("SWJ:\t{0}\nBRP:\t{1}", e.SynchronizationJumpWidth, e.BaudRatePrescaler);
                     sBitrate = string.Format("SAM:\t{0}\nTSEG1:\t{1}\nTSEG2:\t{2}", e.Sampling, e.TimeSegment1, e.TimeSegment2);
@@ -452,7 +452,7 @@ namespace Belrilor.Can.Controls
 
             this.mPnlTimeout.Visible = false;
 
-            if (mCbBitrates.SelectedItem != null && AutoDetectBitrate == SelectedBitrate)
+            if (mCbBitrates.SelectedItem != null && AutoDetectBitrate.Equals(SelectedBitrate))
             {
                 this.mPnlTimeout.Visible = true;
 
@@ -829,11 +829,13 @@ namespace Belrilor.Can.Controls
             // 
             resources.ApplyResources(this.mTextBoxBt1, "mTextBoxBt1");
             this.mTextBoxBt1.Name = "mTextBoxBt1";
+            this.mTextBoxBt1.Validating += new System.ComponentModel.CancelEventHandler(this.mTextBox_Validating);
             // 
             // mTextBoxBt0
             // 
             resources.ApplyResources(this.mTextBoxBt0, "mTextBoxBt0");
             this.mTextBoxBt0.Name = "mTextBoxBt0";
+            this.mTextBoxBt0.Validating += new System.ComponentModel.CancelEventHandler(this.mTextBox_Validating);
             // 
             // mComboBitrates
             // 
@@ -841,6 +843,7 @@ namespace Belrilor.Can.Controls
             this.mCbBitrates.FormattingEnabled = true;
             this.mCbBitrates.Name = "mComboBitrates";
             this.mCbBitrates.SelectedIndexChanged += new System.EventHandler(this.CanBitrateCtrl_SelectedIndexChanged);
+            this.mCbBitrates.LostFocus += new System.EventHandler(this.CanBitrateCtrl_LostFocus);
             // 
             // mPanelAutoDetect
             // 
@@ -853,6 +856,7 @@ namespace Belrilor.Can.Controls
             // 
             resources.ApplyResources(this.mUpDownTimeout, "mUpDownTimeout");
             this.mUpDownTimeout.Name = "mUpDownTimeout";
+            this.mUpDownTimeout.ValueChanged += new System.EventHandler(this.mUpDown_ValueChanged);
             // 
             // label1
             // 

@@ -121,9 +121,9 @@ namespace Belrilor.Can.Controls
         }
 
         /// <summary>
-        /// Specifies the different possible views for the component. When <c>Simple</c> is 
+        /// Specifies the different possible views for the component. When <c>Standard</c> is 
         /// selected only the timing controls are visible, autobaud controls could be hidden by 
-        /// setting this flag to false. When <c>Extended</c> is selected the autobaud timings, 
+        /// setting this flag to false. When <c>AutobaudConfigure</c> is selected the autobaud timings, 
         /// CiA specific timings and autobaud timeouts could be modified by the user also.
         /// </summary>
         public CanBitTimingViewMode ViewMode
@@ -135,12 +135,12 @@ namespace Belrilor.Can.Controls
 
                 switch (_viewMode)
                 {
-                    case CanBitTimingViewMode.Simple:
-                    case CanBitTimingViewMode.SimpleWithFdSwitch:
+                    case CanBitTimingViewMode.Standard:
+                    case CanBitTimingViewMode.AutobaudList:
                         break;
-                    case CanBitTimingViewMode.Extended:
-                        // In Extended mode the auto detect box is hidden and the FD box is always
-                        // shown; the Simple modes keep the current visibility.
+                    case CanBitTimingViewMode.AutobaudConfigure:
+                        // In AutobaudConfigure mode the auto detect box is hidden and the FD box is always
+                        // shown; the other modes keep the current visibility.
                         _mCheckBoxAutoDetect.Visible = false;
                         _mCheckBoxEnableFd.Visible = true;
                         break;
@@ -465,10 +465,10 @@ namespace Belrilor.Can.Controls
             // at run time Timing starts as a default CanFdBitTiming.
             if (LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
-                var stdTiming = new CanBitTimingRaw(IfiCan.Instance, false, 2, 63, 16, 16, 0);
+                var stdTiming = new CanBitTimingRaw(IfiCan.Instance, false, 2, 63, 16, 16, 0, false);
                 CustomStandardTimings.Add(stdTiming);
 
-                var fastTiming = new CanBitTimingRaw(IfiCan.Instance, true, 2, 63, 16, 16, 128);
+                var fastTiming = new CanBitTimingRaw(IfiCan.Instance, true, 2, 63, 16, 16, 128, false);
                 CustomFastTimings.Add(fastTiming);
 
                 timing.FastTiming = fastTiming;
@@ -521,9 +521,9 @@ namespace Belrilor.Can.Controls
 
         void UpdateFlexibleDataRateControlState()
         {
-            // The FD switch is locked while auto detection is on, except in Extended mode, and
+            // The FD switch is locked while auto detection is on, except in AutobaudConfigure mode, and
             // always while FlexibleDataRateSwitchReadOnly is set.
-            _mCheckBoxEnableFd.Enabled = (!Timing.AutoDetectEnabled || ViewMode == CanBitTimingViewMode.Extended)
+            _mCheckBoxEnableFd.Enabled = (!Timing.AutoDetectEnabled || ViewMode == CanBitTimingViewMode.AutobaudConfigure)
                                          && !FlexibleDataRateSwitchReadOnly;
             _mCheckBoxEnableFd.Checked = Timing.FlexibleDataRateEnabled;
             UpdateStandardTimingView();
@@ -533,7 +533,7 @@ namespace Belrilor.Can.Controls
         void UpdateStandardTimingView()
         {
             _mStdTimingCtrl.Enabled = !Timing.AutoDetectEnabled
-                                      || ViewMode == CanBitTimingViewMode.Extended;
+                                      || ViewMode == CanBitTimingViewMode.AutobaudConfigure;
             _mStdTimingCtrl.SelectedTiming = Timing.StandardTiming;
             // With FD enabled the standard timing list is limited to CAN FD compatible timings.
             _mStdTimingCtrl.OnlyCanFdCompatibleTimings = Timing.FlexibleDataRateEnabled;
@@ -542,8 +542,8 @@ namespace Belrilor.Can.Controls
         void UpdateFastTimingView()
         {
             // The fast data phase timing is only relevant with FD enabled and is hidden while auto
-            // detection replaces manual timings outside Extended mode.
-            bool isVisible = (!Timing.AutoDetectEnabled || ViewMode == CanBitTimingViewMode.Extended)
+            // detection replaces manual timings outside AutobaudConfigure mode.
+            bool isVisible = (!Timing.AutoDetectEnabled || ViewMode == CanBitTimingViewMode.AutobaudConfigure)
                              && Timing.FlexibleDataRateEnabled;
 
             _mLabelFastTiming.Visible = isVisible;
@@ -558,9 +558,9 @@ namespace Belrilor.Can.Controls
 
         void UpdatePanelView()
         {
-            // Simple mode swaps between the timings panel and the timeout panel; the other modes
+            // Standard mode swaps between the timings panel and the timeout panel; the other modes
             // use the extended layout.
-            if (ViewMode == CanBitTimingViewMode.Simple)
+            if (ViewMode == CanBitTimingViewMode.Standard)
             {
                 _mPanelAutobaud.Visible = false;
                 UpdateSimplePanelView();
@@ -583,10 +583,10 @@ namespace Belrilor.Can.Controls
 
         void UpdateExtendedPanelView()
         {
-            // In SimpleWithFdSwitch mode with auto detection checked, the autobaud list replaces
-            // the timings panel; Extended always shows the timings.
-            _mPanelTimings.Visible = ViewMode == CanBitTimingViewMode.Extended || !_mCheckBoxAutoDetect.Checked;
-            _mPanelAutobaud.Visible = ViewMode == CanBitTimingViewMode.SimpleWithFdSwitch && _mCheckBoxAutoDetect.Checked;
+            // In AutobaudList mode with auto detection checked, the autobaud list replaces
+            // the timings panel; AutobaudConfigure always shows the timings.
+            _mPanelTimings.Visible = ViewMode == CanBitTimingViewMode.AutobaudConfigure || !_mCheckBoxAutoDetect.Checked;
+            _mPanelAutobaud.Visible = ViewMode == CanBitTimingViewMode.AutobaudList && _mCheckBoxAutoDetect.Checked;
             _mPanelAutoDetectTimeout.Visible = false;
             // Overrides the disabled state set by UpdateStandardTimingView so the timing controls
             // stay editable in the extended layout.

@@ -401,7 +401,7 @@ namespace Belrilor.Can.Controls
 		/// </summary>
 		private void CanOperationModes_CheckedChanged(object sender, System.EventArgs e)
 		{
-			this.CanOperationModes_Changed(sender, CanOperationModes.StandardMode, this.CanOperationModesStandard_EliminateExclusiveMode);
+			this.CanOperationModes_Changed(sender, CanOperationModes.Standard, this.CanOperationModesStandard_EliminateExclusiveMode);
 		}
 
 		/// <summary>
@@ -411,7 +411,7 @@ namespace Belrilor.Can.Controls
 		{
 			// Extended uses the same exclusive rule as Standard. The rule receives the changed
 			// flag so it can keep that one.
-			this.CanOperationModes_Changed(sender, CanOperationModes.ExtendedMode, this.CanOperationModesStandard_EliminateExclusiveMode);
+			this.CanOperationModes_Changed(sender, CanOperationModes.Extended, this.CanOperationModesStandard_EliminateExclusiveMode);
 		}
 
 		/// <summary>
@@ -419,7 +419,7 @@ namespace Belrilor.Can.Controls
 		/// </summary>
 		private void CanOperationModes_CheckedChanged4(object sender, System.EventArgs e)
 		{
-			this.CanOperationModes_Changed(sender, CanOperationModes.ErrorFrame);
+			this.CanOperationModes_Changed(sender, CanOperationModes.ErrorFrameDetection);
 		}
 
 		/// <summary>
@@ -443,7 +443,7 @@ namespace Belrilor.Can.Controls
 		/// </summary>
 		private void CanOperationModes_CheckedChanged6(object sender, System.EventArgs e)
 		{
-			this.CanOperationModes_Changed(sender, CanOperationModes.BusOffAuto);
+			this.CanOperationModes_Changed(sender, CanOperationModes.BusOffRecovery);
 		}
 		
 		/// <summary>
@@ -559,13 +559,13 @@ namespace Belrilor.Can.Controls
 		private void UpdateGui_FrameFormat()
 		{
 			var operationMode = this.Settings.OperationMode;
-			var standard = (operationMode & CanOperationModes.StandardMode) != 0;
-			var extended = (operationMode & CanOperationModes.ExtendedMode) != 0;
+			var standard = (operationMode & CanOperationModes.Standard) != 0;
+			var extended = (operationMode & CanOperationModes.Extended) != 0;
 
 			if (standard && extended && !this.ControllerCapabilities.ConcurrentFrameFormatSupported)
 			{
 				// controller does not support concurrent frame format; remove standard format
-				this.Settings.OperationMode &= ~CanOperationModes.StandardMode;
+				this.Settings.OperationMode &= ~CanOperationModes.Standard;
 				this.UpdateGui_FrameFormat();
 				return;
 			}
@@ -583,7 +583,7 @@ namespace Belrilor.Can.Controls
 			// change.
 			if (!this.ControllerCapabilities.ErrorFrameDetectionSupported)
 			{
-				this.Settings.OperationMode &= ~CanOperationModes.ErrorFrame;
+				this.Settings.OperationMode &= ~CanOperationModes.ErrorFrameDetection;
 			}
 			if (!this.ControllerCapabilities.ListenOnlySupported)
 			{
@@ -602,7 +602,7 @@ namespace Belrilor.Can.Controls
 			}
 
 			mCheckBoxErrorFrameDetection.Enabled = (!_errorFrameDetectionReadOnly) && this.ControllerCapabilities.ErrorFrameDetectionSupported;
-			this.mCheckBoxErrorFrameDetection.Checked = ((this.Settings.OperationMode & CanOperationModes.ErrorFrame) != 0);
+			this.mCheckBoxErrorFrameDetection.Checked = ((this.Settings.OperationMode & CanOperationModes.ErrorFrameDetection) != 0);
 
 			mCheckBoxListenOnly.Enabled = (!_listenOnlyReadOnly) && this.ControllerCapabilities.ListenOnlySupported;
 			this.mCheckBoxListenOnly.Checked = ((this.Settings.OperationMode & CanOperationModes.ListenOnly) != 0);
@@ -644,13 +644,13 @@ namespace Belrilor.Can.Controls
 			// Only acts when both Standard and Extended are set after the click. The flag the user
 			// just changed is kept and the other is dropped. For example, with only Extended set,
 			// ticking Standard yields Standard only when the controller cannot mix formats.
-			if ((CanOperationModes.StandardMode | CanOperationModes.ExtendedMode) == (value & (CanOperationModes.StandardMode | CanOperationModes.ExtendedMode)))
+			if ((CanOperationModes.Standard | CanOperationModes.Extended) == (value & (CanOperationModes.Standard | CanOperationModes.Extended)))
 			{
 				// All bits are set
 				if (!this.ControllerCapabilities.ConcurrentFrameFormatSupported)
 				{
 					// controller does not support concurrent frame format; remove
-					var unchangedCandidate = (CanOperationModes.StandardMode == changedMode) ? CanOperationModes.ExtendedMode : CanOperationModes.StandardMode;
+					var unchangedCandidate = (CanOperationModes.Standard == changedMode) ? CanOperationModes.Extended : CanOperationModes.Standard;
 					value &= ~unchangedCandidate;
 				}
 			}
@@ -690,11 +690,11 @@ namespace Belrilor.Can.Controls
 			{
 				// Automatic recovery is removed from the settings whenever the hardware cannot
 				// provide it. The checkbox is then redrawn from the settings.
-				this.Settings.OperationMode &= ~CanOperationModes.BusOffAuto;
+				this.Settings.OperationMode &= ~CanOperationModes.BusOffRecovery;
 			}
 			
 			mGroupBoxBusOff.Enabled = (!_busOffRecoveryReadOnly) && this.ControllerCapabilities.BusOffRecoverySupported;
-			mCheckBoxBusOff.Checked = ((this.Settings.OperationMode & CanOperationModes.BusOffAuto) != 0);
+			mCheckBoxBusOff.Checked = ((this.Settings.OperationMode & CanOperationModes.BusOffRecovery) != 0);
 		}
 
 		#endregion

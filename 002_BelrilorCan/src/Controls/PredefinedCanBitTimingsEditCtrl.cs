@@ -113,17 +113,19 @@ namespace Belrilor.Can.Controls
 
             // Runs after InitializeComponent, because the edit controls exist only once it has
             // created them.
-            this.mEditCtrlStandardTiming.Template = PredefinedCanBitTimings.Instance.Cia500KBit;
-            this.mEditCtrlFastTiming.Template = PredefinedCanBitTimings.Instance.CiaFd5000KBit;
+            this.mEditCtrlStandardTiming.Template = (ICanBitTimingGeneric)PredefinedCanBitTimings.Instance.Cia500KBit;
+            this.mEditCtrlFastTiming.Template = (ICanBitTimingGeneric)PredefinedCanBitTimings.Instance.CiaFd5000KBit;
 
+            // FD is enabled in the validated settings, so the rules for the data phase run too.
             var settings = new CanFdSettings();
+            settings.Timing.FlexibleDataRateEnabled = true;
 
             this.mEditCtrlStandardTiming.PropertyChanged += this.OnIndividualControlPropertyChanged;
             this.mEditCtrlFastTiming.PropertyChanged += this.OnIndividualControlPropertyChanged;
 
             // Settings must be assigned before UpdateCanFdSettingsFromControls runs, because that
             // method writes into mValidationResultsCtrl.Settings, which the designer leaves null.
-            this.mValidationResultsCtrl.Settings = new CanFdSettings();
+            this.mValidationResultsCtrl.Settings = settings;
 
             // Nothing is selected yet, so this fills the settings with the fallback timings and
             // the hints show a complete configuration from the start.

@@ -105,23 +105,23 @@ namespace Belrilor.Can.Dialogs
                 // must read Settings again.
                 Settings = mSettingsCtrl.Settings;
                 
-                // The view mode decides whether stored auto-baud timings still apply: Frequency
-                // always drops them, SamplePoint keeps them only while auto-detection is enabled,
-                // Register keeps them unchanged.
+                // The view mode decides whether stored auto-baud timings still apply: Standard
+                // always drops them, AutobaudList keeps them only while auto-detection is enabled,
+                // AutobaudConfigure keeps them unchanged.
                 switch (ViewMode)
                 {
-                    case CanBitTimingViewMode.Frequency:
+                    case CanBitTimingViewMode.Standard:
                         Settings.AutobaudTimings.Clear();
                         break;
 
-                    case CanBitTimingViewMode.SamplePoint:                        
+                    case CanBitTimingViewMode.AutobaudList:                        
                         if (!Settings.Timing.AutoDetectEnabled)
                         {
                             Settings.AutobaudTimings.Clear();
                         }
                         break;
 
-                    case CanBitTimingViewMode.Register:
+                    case CanBitTimingViewMode.AutobaudConfigure:
                         break;
 
                     default:

@@ -58,6 +58,8 @@ namespace Belrilor.Can.Dialogs {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFormLoad(object sender, EventArgs e) {
+            // Kept so that Cancel can give back the settings as they were handed in.
+            this.mSettingsOnLoad = this.mSettings;
             // This fills the controls from mSettings. Assigning Settings runs the same fill, so a
             // dialog whose settings are set before Show is filled twice.
             this.UpdateFormData();
@@ -283,7 +285,7 @@ namespace Belrilor.Can.Dialogs {
             //
             // Update options
             //
-            this.mSettings.OperationMode = (this.mCheckBoxStandardFrame.Checked ? CanOperationModes.Standard : CanOperationModes.Normal) | (this.mCheckBoxExtendedFrame.Checked ? CanOperationModes.Extended : CanOperationModes.Normal) | (this.mCheckBoxLowSpeed.Checked ? CanOperationModes.LowSpeed : CanOperationModes.Normal) | (this.mCheckBoxListenOnly.Checked ? CanOperationModes.ListenOnly : CanOperationModes.Normal) | (this.mCheckBoxBusOffRecovery.Checked ? CanOperationModes.BusOffRecovery : CanOperationModes.Normal);
+            this.mSettings.OperationMode = (this.mCheckBoxStandardFrame.Checked ? CanOperationModes.Standard : CanOperationModes.None) | (this.mCheckBoxExtendedFrame.Checked ? CanOperationModes.Extended : CanOperationModes.None) | (this.mCheckBoxLowSpeed.Checked ? CanOperationModes.LowSpeed : CanOperationModes.None) | (this.mCheckBoxListenOnly.Checked ? CanOperationModes.ListenOnly : CanOperationModes.None) | (this.mCheckBoxBusOffRecovery.Checked ? CanOperationModes.BusOffRecovery : CanOperationModes.None);
             //
             // Apply settings
             //
@@ -311,7 +313,7 @@ namespace Belrilor.Can.Dialogs {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButtonCancelClick(object sender, EventArgs e) {
             // OK and Cancel both route here. Closing raises FormClosed, which applies the control
-            // state to mSettings whichever button was pressed.
+            // state to mSettings on OK and restores the loaded settings otherwise.
             this.Close();
         }
 
@@ -359,9 +361,15 @@ namespace Belrilor.Can.Dialogs {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFormClosed(object sender, FormClosedEventArgs e) {
             //
-            // Update form data
+            // Update form data; the controls apply their changes while the dialog is open, so
+            // Cancel puts the loaded settings back
             //
-            this.ApplySettings();
+            if (this.DialogResult == DialogResult.OK) {
+                this.ApplySettings();
+            }
+            else {
+                this.mSettings = this.mSettingsOnLoad;
+            }
         }
 
         /// <summary>
@@ -637,6 +645,10 @@ namespace Belrilor.Can.Dialogs {
         ///    Bus off recovery detection timeout step.
         /// </summary>
         private TimeSpan mBusOffRecoveryTimeoutIncrement;
+        /// <summary>
+        ///    The settings as they were when the form was loaded.
+        /// </summary>
+        private CanSettings mSettingsOnLoad;
 
     }
 }

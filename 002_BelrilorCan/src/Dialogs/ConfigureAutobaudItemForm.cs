@@ -111,7 +111,7 @@ namespace Belrilor.Can.Dialogs
       InitializeComponent();
 
       // Overrides the Standard view mode set in InitializeComponent; this must run after it.
-      mCanCtrlBitTiming.ViewMode = CanBitTimingViewMode.StandardAndAutobaud;
+      mCanCtrlBitTiming.ViewMode = CanBitTimingViewMode.AutobaudConfigure;
 
       mCanCtrlBitTiming.AutobaudTimings = new List<ICanFdBitTiming>();
 
