@@ -184,7 +184,7 @@ namespace Belrilor.Tests
                 Focused<CheckBox>(dialog, "mCheckBoxExtFormat").Checked = true;
                 Focused<CheckBox>(dialog, "mCheckBoxErrorFrameDetection").Checked = true;
                 Focused<CheckBox>(dialog, "mCheckBoxBusOff").Checked = true;
-                Focused<NumericUpDown>(Find<TimeoutCtrl>(dialog, "mTimeoutBusOffCtrl"), "mUpDownTimeout").Value = 20;
+                Focused<NumericUpDown>(Find<TimeoutCtrl>(dialog, "mTimeoutBusOffCtrl"), "mUpDownTimeout").Value = 2000;
                 Click(dialog, "mButtonOK");
             });
 
@@ -193,7 +193,7 @@ namespace Belrilor.Tests
             Assert.True(form.Settings.Timing.FlexibleDataRateEnabled);
             Assert.Same(fast, form.Settings.Timing.FastTiming);
             Assert.Equal(CanOperationModes.Standard | CanOperationModes.Extended | CanOperationModes.ErrorFrameDetection | CanOperationModes.BusOffRecovery, form.Settings.OperationMode);
-            Assert.Equal(TimeSpan.FromMilliseconds(20), form.Settings.BusOffRecoveryTimeout);
+            Assert.Equal(TimeSpan.FromSeconds(2), form.Settings.BusOffRecoveryTimeout);
             Assert.False(given.Timing.FlexibleDataRateEnabled);
 
             var cancelled = new CanFdSettingsForm { ControllerCapabilities = Capabilities(true), Settings = given };

@@ -553,6 +553,10 @@ namespace Belrilor.Can.Controls
 			// has just set. That method must run before this one.
 			mTimeoutBusOffCtrl.Enabled = (!this.BusOffRecoveryReadOnly);
 
+			// The limits of the capabilities apply from the start, not only when they change.
+			this.mTimeoutBusOffCtrl.TimeoutMin = this.ControllerCapabilities.BusOffRecoveryTimeoutMin;
+			this.mTimeoutBusOffCtrl.TimeoutMax = this.ControllerCapabilities.BusOffRecoveryTimeoutMax;
+			this.mTimeoutBusOffCtrl.TimeoutGranularity = this.ControllerCapabilities.BusOffRecoveryTimeoutGranularity;
 			this.mTimeoutBusOffCtrl.Timeout = this.Settings.BusOffRecoveryTimeout;
 		}
 
