@@ -469,7 +469,7 @@ namespace Belrilor.Can.Controls
                 catch (Exception)
                 {
                     // A stored timeout outside the range is shown as the minimum.
-                    // mAutoDetectTimeout itself is not changed here.
+                    // The ValueChanged handler then stores that minimum in mAutoDetectTimeout.
                     mUpDownTimeout.Value = mUpDownTimeout.Minimum;
                 }
 
