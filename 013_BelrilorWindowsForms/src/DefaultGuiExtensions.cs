@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 
 using System.Windows.Forms;
-using Belrilor.Windows.Forms.Contract;
 
 namespace Belrilor.Windows.Forms {
     #pragma warning disable 419

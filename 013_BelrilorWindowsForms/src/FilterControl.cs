@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Belrilor.CodeIsolators.Contract;
 using Belrilor.Windows.Forms.Properties;
 
 namespace Belrilor.Windows.Forms

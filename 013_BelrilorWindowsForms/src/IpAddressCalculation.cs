@@ -2,8 +2,6 @@ using System;
 using System.Net;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using Belrilor.Windows.Forms.Contract;
-using Belrilor.CodeIsolators.Contract;
 
 namespace Belrilor.Windows.Forms
 {

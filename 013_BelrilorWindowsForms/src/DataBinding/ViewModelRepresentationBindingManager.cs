@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Belrilor.Windows.Forms.ViewModelRepresentation;
-using Belrilor.Windows.Forms.ViewModelRepresentation.DataBinding;
 
 namespace Belrilor.Windows.Forms.DataBinding
 {

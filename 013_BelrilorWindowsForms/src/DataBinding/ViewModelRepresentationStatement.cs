@@ -284,6 +284,18 @@ namespace Belrilor.Windows.Forms.DataBinding
         }
 
         /// <summary>
+        ///   Gets the control that is bound to the view model.
+        /// </summary>
+        public TInstance Instance
+        {
+            [MethodImpl( MethodImplOptions.NoInlining )]
+            get
+            {
+                return (TInstance)this.control;
+            }
+        }
+
+        /// <summary>
         ///   Gets or sets the name of the property of the control that will be data
         ///   bound to the view model.
         /// </summary>

@@ -40,6 +40,18 @@ namespace Belrilor.Windows.Forms.DataBinding
          this.ValidateValue();
       }
 
+
+      /// <summary>
+      /// Initializes a read-only value that takes its value from the getter alone.
+      /// </summary>
+      /// <param name="displayName">The name shown in error messages.</param>
+      /// <param name="getter">The method that reads the business logic value.</param>
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal ViewModelValue(string displayName, Func<TValue> getter)
+         : this(new ViewModelBusinessLogicStatement<TValue> { DisplayName = displayName, Getter = getter })
+      {
+      }
+
       #endregion Constructors
 
       #region IDisposable

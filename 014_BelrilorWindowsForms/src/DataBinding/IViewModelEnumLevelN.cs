@@ -33,6 +33,15 @@ namespace Belrilor.Windows.Forms.DataBinding
     }
 
     /// <summary>
+    /// Represents a view model interface that contains an enum value of the type
+    /// <typeparamref name="TValue"/>, held as its <see cref="IViewModelEnumEntry{TValue}"/>.
+    /// </summary>
+    /// <typeparam name="TValue">Type of the enum value.</typeparam>
+    public interface IViewModelEnum<TValue> : IViewModelValue<IViewModelEnumEntry<TValue>>, IViewModelEnum
+    {
+    }
+
+    /// <summary>
     /// Represents the enum value entry.
     /// </summary>
     /// <typeparam name="TValue">Type of the enum value.</typeparam>
