@@ -59,15 +59,13 @@ namespace Belrilor.Windows.Forms
 			Pen frontEdgePen = new Pen(frontEdgeBrush, 1);
 			Pen backEdgePen = new Pen(backEdgeBrush, 1);
 
-			// Sides are tested as bit masks: 1 top, 2 bottom, 3 left, 4 right. The left test with
-			// 3 also matches when bits 1 and 2 are set, so top plus bottom draws the left edge
-			// too.
+			// Sides are tested as bit masks: 1 top, 2 bottom, 8 left, 4 right.
 			if (1 == (1 & (int)BorderdEdges))
 			{
 				e.Graphics.DrawLine(backEdgePen, 0, 0, this.Width, 0);
 				// The light inner line starts at 1 when the left edge is drawn and stops at Width
 				// - 1 when the right edge is drawn, so it does not cover the dark side lines.
-				e.Graphics.DrawLine(frontEdgePen, 3 == (3 & (int)BorderdEdges) ? 1 : 0, 1,
+				e.Graphics.DrawLine(frontEdgePen, 8 == (8 & (int)BorderdEdges) ? 1 : 0, 1,
 					4 == (4 & (int)BorderdEdges) ? this.Width - 1 : this.Width,
 					1);
 			}
@@ -76,11 +74,11 @@ namespace Belrilor.Windows.Forms
 				// Bottom lines sit on the last two pixel rows, Height - 1 dark and Height - 2
 				// light.
 				e.Graphics.DrawLine(backEdgePen, 0, this.Height - 1, this.Width, this.Height - 1);
-				e.Graphics.DrawLine(frontEdgePen, 3 == (3 & (int)BorderdEdges) ? 1 : 0, this.Height - 2,
+				e.Graphics.DrawLine(frontEdgePen, 8 == (8 & (int)BorderdEdges) ? 1 : 0, this.Height - 2,
 					4 == (4 & (int)BorderdEdges) ? this.Width - 1 : this.Width,
 					this.Height - 2);
 			}
-			if (3 == (3 & (int)BorderdEdges))
+			if (8 == (8 & (int)BorderdEdges))
 			{
 				e.Graphics.DrawLine(backEdgePen, 0, 0, 0, this.Height);
 				// The light inner line is shortened at each end where a top or bottom edge is

@@ -352,7 +352,7 @@ namespace Belrilor.Windows.Forms
 			if( !numeralSystemInformationList.ContainsKey( numeralSystem ) )
 				throw new ArgumentException( Properties.Resources.Exception_ArgumentException2 );
 
-			NumeralSystemInformation tempNumeralSystemInformation = numeralSystemInformationList[ numberSystem ];
+			NumeralSystemInformation tempNumeralSystemInformation = numeralSystemInformationList[ numeralSystem ];
 			String chars = tempNumeralSystemInformation.ValueCharacters;
 			UInt64 returnValue = 0;
 
@@ -374,8 +374,9 @@ namespace Belrilor.Windows.Forms
 					// For example, hex "1F" gives 15*16^0 + 1*16^1 = 31.
 					numericalValue = Math.Pow( chars.Length, textLength - index - 1 ) * result;
 					// The power is computed in Double, so it is range-checked before the cast to
-					// UInt64. The checked addition catches any overflow of the running sum.
-					if( numericalValue > (Double)UInt64.MaxValue )
+					// UInt64; (Double)UInt64.MaxValue rounds up to 2^64, which is already too big.
+					// The checked addition catches any overflow of the running sum.
+					if( numericalValue >= (Double)UInt64.MaxValue )
 						throw new OverflowException();
 
 					returnValue = checked( returnValue + (UInt64)numericalValue );

@@ -93,8 +93,8 @@ namespace Belrilor.Windows.Forms.DataBinding
       [MethodImpl(MethodImplOptions.NoInlining)]
       protected override void SetBusinessLogicValue()
       {
-         // With no setter the value is read-only and nothing is written back.
-         if (this.m_Statement.Setter != null)
+         // A read-only value (no setter, or AsReadOnly) writes nothing back.
+         if (!this.IsReadOnly)
          {
             this.m_Statement.Setter(this.Value);
          }
