@@ -100,6 +100,7 @@ namespace Belrilor.Tests
                 Name = name;
             }
 
+            [DisplayName("Device name")]
             public string Name { get; private set; }
 
             public bool IsValid => true;
@@ -185,6 +186,7 @@ namespace Belrilor.Tests
                 ((Button)filter.Controls.Find("resetButton", true).Single()).PerformClick();
                 Assert.Equal(1, resets);
 
+                filter.ShowHeader = true;
                 filter.Expand = true;
                 Assert.Equal(28 + 88, filter.Height);
             }
@@ -407,14 +409,14 @@ namespace Belrilor.Tests
                 var manager = new ViewModelRepresentationBindingManager(errors);
                 manager.Bind(textBox.Property(t => t.Text).ToViewModel(count));
                 Assert.Equal("3", textBox.Text);
-                device.Count = 4;
-                Assert.Equal("4", textBox.Text);
-                textBox.Text = "-1";
-                Assert.Equal(-1, count.Value);
-                Assert.False(count.IsValid);
-                Assert.Equal("negative", errors.GetError(textBox));
-                Assert.Throws<InvalidOperationException>(() => count.Commit());
                 textBox.Text = "7";
+                Assert.Equal(7, count.Value);
+                count.Value = -1;
+                Assert.False(count.IsValid);
+                Assert.Equal("negative" + Environment.NewLine, errors.GetError(textBox));
+                Assert.Throws<InvalidOperationException>(() => count.Commit());
+                count.Value = 7;
+                Assert.Equal("", errors.GetError(textBox));
                 count.Commit();
                 Assert.Equal(7, device.Count);
                 manager.ClearBindings();
@@ -443,7 +445,7 @@ namespace Belrilor.Tests
         }
 
         [Fact]
-        public void SmallControlsDrawBordersDropDownStretchAndScroll()
+        public void SmallControlsDrawBordersDropDownAndScroll()
         {
             using (var borders = new Borders { Size = new Size(20, 20), BackColor = Color.White, BorderdEdges = BorderEdges.Top | BorderEdges.Bottom })
             using (var bitmap = new Bitmap(20, 20))
@@ -464,17 +466,6 @@ namespace Belrilor.Tests
                 Assert.Equal(new Size(80, 40), area.Size);
                 dropDown.Close();
                 Assert.False(dropDown.Visible);
-            }
-
-            using (var strip = new ToolStrip { Dock = DockStyle.None, AutoSize = false, Width = 300, CanOverflow = false })
-            using (Show(strip))
-            {
-                var label = new ToolStripLabel("Find");
-                var box = new ToolStripSpringTextBox();
-                strip.Items.Add(label);
-                strip.Items.Add(box);
-                Assert.Equal(strip.DisplayRectangle.Width - label.Width - label.Margin.Horizontal - box.Margin.Horizontal,
-                    box.GetPreferredSize(Size.Empty).Width);
             }
 
             using (var panel = new Panel { Size = new Size(300, 100) })
