@@ -97,7 +97,7 @@ namespace Belrilor.Example
                 ShowControls("Filter control", filter);
             });
 
-            Add("tab-controls", "shows a tab control with add and close buttons and one with a tab per bus", args =>
+            Add("tab-controls", "shows a tab control with add and close buttons, one with a tab per bus and one without headers", args =>
             {
                 var tabs = new AddRemoveTabPageTabControl { Size = new Size(400, 120) };
                 tabs.TabPages.Add(new TabPage("CAN1"));
@@ -106,7 +106,10 @@ namespace Belrilor.Example
                 tabs.RemovedTabPage += (sender, e) => Console.WriteLine("removed " + e.TabPage.Text);
                 var buses = new AssociativeTabControl<string>(new[] { "CAN1", "CAN2", "LIN1" }) { Size = new Size(400, 120) };
                 buses["LIN1"].Controls.Add(new Label { Text = "the page of LIN1" });
-                ShowControls("Tab controls", tabs, buses);
+                var pages = new Belrilor.Windows.Forms.Wizard.HeaderlessTabControl { Size = new Size(400, 60) };
+                pages.TabPages.Add(new TabPage("page 1"));
+                pages.TabPages[0].Controls.Add(new Label { Text = "a page without a header", AutoSize = true });
+                ShowControls("Tab controls", tabs, buses, pages);
             });
 
             Add("multiselect-tree", "shows a multi-select tree with a node that loads its children when expanded, and a search box", args =>
