@@ -7,7 +7,7 @@ namespace Belrilor.Windows.Forms
    public class TabPageCancelEventArgs : CancelEventArgs
    {
       /// <summary>
-      /// Can only be set inside this class, so with no setter call it stays 0.
+      /// The index of the tab page the event refers to; it is set only through the constructor.
       /// </summary>
       public int Index
       {
@@ -15,5 +15,11 @@ namespace Belrilor.Windows.Forms
          private set;
       }
 
+      #region constructor
+      public TabPageCancelEventArgs(int index)
+      {
+         Index = index;
+      }
+      #endregion
    }
 }

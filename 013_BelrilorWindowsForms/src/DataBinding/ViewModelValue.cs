@@ -40,6 +40,18 @@ namespace Belrilor.Windows.Forms.DataBinding
          this.ValidateValue();
       }
 
+
+      /// <summary>
+      /// Initializes a read-only value that takes its value from the getter alone.
+      /// </summary>
+      /// <param name="displayName">The name shown in error messages.</param>
+      /// <param name="getter">The method that reads the business logic value.</param>
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal ViewModelValue(string displayName, Func<TValue> getter)
+         : this(new ViewModelBusinessLogicStatement<TValue> { DisplayName = displayName, Getter = getter })
+      {
+      }
+
       #endregion Constructors
 
       #region IDisposable
@@ -81,8 +93,8 @@ namespace Belrilor.Windows.Forms.DataBinding
       [MethodImpl(MethodImplOptions.NoInlining)]
       protected override void SetBusinessLogicValue()
       {
-         // With no setter the value is read-only and nothing is written back.
-         if (this.m_Statement.Setter != null)
+         // A read-only value (no setter, or AsReadOnly) writes nothing back.
+         if (!this.IsReadOnly)
          {
             this.m_Statement.Setter(this.Value);
          }
