@@ -24,6 +24,17 @@ namespace Belrilor.Windows.Forms
          this.Group = group;
       }
 
+      /// <summary>
+      /// Initializes a new instance of the <see cref="ListViewHitTestInfoEx"/> class from a hit test result.
+      /// </summary>
+      /// <param name="info">The hit test result of the list view.</param>
+      /// <param name="group">The group hit by the point.</param>
+      public ListViewHitTestInfoEx(ListViewHitTestInfo info, ListViewGroup group)
+         : base(info.Item, info.SubItem, info.Location)
+      {
+         this.Group = group;
+      }
+
       #endregion Constructors
 
       #region Properties

@@ -83,10 +83,10 @@ namespace Belrilor.Windows.Forms
                     i--;
                 }
             }
-            // Trimming before the insert leaves room for the new path, so the list ends at
+            // Trimming after the insert drops the oldest paths, so the list ends at
             // fileListSize entries at most.
-            ShrinkList(recentFiles);
             recentFiles.Insert(0, file);
+            ShrinkList(recentFiles);
             RebuildGui(recentFiles);
             storeMethod(recentFiles);
         }
@@ -156,9 +156,9 @@ namespace Belrilor.Windows.Forms
 
         private void ShrinkList(StringCollection recentFiles)
         {
-            // The loop condition is count >= fileListSize, so it leaves fileListSize - 1 entries,
-            // e.g. size 5 keeps 4. With size 0 it empties the list.
-            while (recentFiles.Count >= fileListSize)
+            // Keeps the first fileListSize entries, e.g. size 5 keeps 5. With size 0 it empties
+            // the list.
+            while (recentFiles.Count > fileListSize)
                 recentFiles.RemoveAt(recentFiles.Count - 1);
         }
 
