@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Belrilor.Lin;
@@ -78,7 +79,7 @@ namespace Belrilor.Tests
                 }, "mButtonOk");
 
                 Assert.Equal(DialogResult.OK, result);
-                Assert.Equal("SelectionChanged", System.ComponentModel.TypeDescriptor.GetDefaultEvent(typeof(LinSpeedControl)).Name);
+                Assert.Equal("SelectionChanged", TypeDescriptor.GetDefaultEvent(typeof(LinSpeedControl)).Name);
                 Assert.Same(LinSpeed.Standard9600Bits, dialog.Settings.Speed);
                 Assert.Equal(LinBusCoupling.Slave, dialog.Settings.BusCoupling);
             }
