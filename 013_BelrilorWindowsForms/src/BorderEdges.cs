@@ -11,7 +11,7 @@ namespace Belrilor.Windows.Forms
       None = 0x0000,
       Top = 0x0001,
       Bottom = 0x0002,
-      Left = 0x0003,
+      Left = 0x0008,
       Right = 0x0004,
       All = Top | Bottom | Left | Right
    }

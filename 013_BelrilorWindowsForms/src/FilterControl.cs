@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Belrilor.CodeIsolators.Contract;
 using Belrilor.Windows.Forms.Properties;
 
 namespace Belrilor.Windows.Forms
@@ -283,6 +282,11 @@ namespace Belrilor.Windows.Forms
         public FilterControl()
         {
             InitializeComponent();
+            dropDownHeight = 88;
+            Items = new FilterItemList();
+            Items.CurrentStateChanged += onFilterComboBoxItemListChanged;
+            filterTextBox.VisibleChanged += onFilterTextBoxVisibleChanged;
+            createResetButton();
             // Padding and size are set again after InitializeComponent, which left layout
             // suspended, before layout resumes.
             base.Padding = new Padding(0);

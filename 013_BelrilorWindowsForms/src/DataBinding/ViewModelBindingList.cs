@@ -150,7 +150,7 @@ namespace Belrilor.Windows.Forms.DataBinding
             {
                 var disposeAction = m.DisposeAction;
 
-                disposeAction.Invoke(addedItems_.Select(x => x.Value).ToArray(),
+                disposeAction?.Invoke(addedItems_.Select(x => x.Value).ToArray(),
                     removedItems_.Select(x => x.Value).ToArray());
             }
 
@@ -276,9 +276,7 @@ namespace Belrilor.Windows.Forms.DataBinding
             if (property == null)
                 throw new ArgumentNullException(nameof(property));
 
-            // The property is looked up on TView by DisplayName, not Name, so the two must match
-            // for the sort to resolve.
-            PropertyInfo propertyInfo = typeof(TView).GetProperty(property.DisplayName);
+            PropertyInfo propertyInfo = typeof(TView).GetProperty(property.Name);
 
             if (null == propertyInfo)
                 throw new ArgumentException(DataBinding_Resources.PropertyDoesNotExist);
