@@ -34,7 +34,7 @@ namespace Belrilor.Example
 
         static partial void AddCanDialogJobs()
         {
-            Add("can-settings", ": opens the CAN settings dialog and prints the settings it returns", args =>
+            Add("can-settings", "opens the CAN settings dialog and prints the settings it returns", args =>
             {
                 using (var form = new CanSettingsForm { BusName = "CAN 1", AllowUserDefinedBitrate = true, AllowBitrateDetection = true, EnableListenOnly = true, EnableBusOffRecovery = true })
                 {
@@ -59,7 +59,7 @@ namespace Belrilor.Example
                     PrintCanFdSettings(form.Settings);
                 }
             });
-            Add("can-autobaud-item", ": opens the autobaud timing dialog and prints the timing it returns", args =>
+            Add("can-autobaud-item", "opens the autobaud timing dialog and prints the timing it returns", args =>
             {
                 using (var form = new ConfigureAutobaudItemForm())
                 {
@@ -70,7 +70,7 @@ namespace Belrilor.Example
                     Console.WriteLine("Timing: {0}", form.Timing);
                 }
             });
-            Add("can-user-timings", ": opens the editor of the user bit timings and prints them", args =>
+            Add("can-user-timings", "opens the editor of the user bit timings and prints them", args =>
             {
                 var editor = new PredefinedCanBitTimingsEditCtrl();
                 editor.StandardTimings = PredefinedCanBitTimings.Instance.UserPredefinedCanBitTimings;

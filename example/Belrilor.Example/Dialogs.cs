@@ -118,7 +118,7 @@ namespace Belrilor.Example
                     ((IDialog)form).ShowDialog();
                 }
             });
-            Add("options", ": opens the options dialog with three pages and prints the saved values", args =>
+            Add("options", "opens the options dialog with three pages and prints the saved values", args =>
             {
                 var controls = new IOptionConfigurationControl[]
                 {
@@ -132,7 +132,7 @@ namespace Belrilor.Example
                     Console.WriteLine(dialog.ShowDialog());
                 }
             });
-            Add("wizard", ": steps through a wizard of three pages and prints the result", args =>
+            Add("wizard", "steps through a wizard of three pages and prints the result", args =>
             {
                 using (var dialog = new WizardDialog(new CheckWizard()))
                 {

@@ -11,7 +11,7 @@ namespace Belrilor.Example
     {
         static partial void AddLinJobs()
         {
-            Add("lin-settings", ": opens the LIN settings dialog and prints the settings it returns", args =>
+            Add("lin-settings", "opens the LIN settings dialog and prints the settings it returns", args =>
             {
                 ILinSettings settings = new LinSettings(LinSpeed.Standard19200Bits, LinBusCoupling.Master);
                 using (var form = new LinSettingsForm())
