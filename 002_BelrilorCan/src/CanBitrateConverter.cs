@@ -104,6 +104,12 @@ namespace Belrilor.Can {
                 Sampling = rawTiming.Sampling,
                 Name = (string) rawTiming.Name
             };
+            // Btr0 holds only even prescalers: a timing with another one falls through to the
+            // rate lookup rather than coming back as registers of another bitrate.
+            if (bitrate.BaudRatePrescaler != rawTiming.Prescaler) {
+                bitrate = CanBitrate.Empty;
+                result = false;
+            }
             return result;
         }
 

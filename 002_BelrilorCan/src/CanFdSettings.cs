@@ -176,7 +176,7 @@ namespace Belrilor.Can
 					CanOperationModes canOperationModes = value;
 					if (canOperationModes == CanOperationModes.None)
 					{
-						// This tests the current mode, before assignment, so Undefined toggles the
+						// This tests the current mode, before assignment, so None toggles the
 						// frame format: a mode without the Standard bit becomes Standard, one with
 						// it becomes Extended.
 						if ((OperationMode & CanOperationModes.Standard) == 0)

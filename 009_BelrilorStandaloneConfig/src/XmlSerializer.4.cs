@@ -219,7 +219,7 @@ namespace Belrilor.StandaloneConfig
             {
                 application.Origin = new ApplicationOrigin();
 
-                ((ApplicationOrigin)application.Origin).ToolName = String.Format("{0} (Unknown: Converted from file format V{1}", ((ApplicationOrigin)application.Origin).ToolName, config.BinaryFormatVersion);
+                ((ApplicationOrigin)application.Origin).ToolName = String.Format("{0} (Unknown: Converted from file format V{1})", ((ApplicationOrigin)application.Origin).ToolName, config.BinaryFormatVersion);
             }
 
             application.ID = ReadValue<UInt32>(element, "ID");

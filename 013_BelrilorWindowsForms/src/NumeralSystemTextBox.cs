@@ -586,6 +586,8 @@ namespace Belrilor.Windows.Forms
 					// The Tag carries the enum value that numeralSystemMenuItem_CheckedChanged
 					// reads back when this item is clicked.
 					toolStripItem.Tag = NumberSystem;
+					// A click toggles the tick and so raises numeralSystemMenuItem_CheckedChanged.
+					toolStripItem.CheckOnClick = true;
 				}
 
 				return toolStripItem;

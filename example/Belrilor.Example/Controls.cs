@@ -165,7 +165,7 @@ namespace Belrilor.Example
                     ? DeviceIPAddressControlConfiguration.FromXml(new XmlDocument { InnerXml = File.ReadAllText(args[0]) }.DocumentElement)
                     : new DeviceIPAddressControlConfiguration();
                 IPAddress address;
-                if (IPAddress.TryParse(args[1], out address))
+                if (args[1].Contains(".") && IPAddress.TryParse(args[1], out address))
                 {
                     Console.WriteLine(calculation.IpAddressToSerialNumber(address) ?? "no serial number");
                     configuration.AddIpAddress(args[1]);

@@ -22,7 +22,6 @@ namespace Belrilor.Example
         }
 
         static partial void AddCsvJobs();
-        static partial void AddLoggingJobs();
         static partial void AddSystemJobs();
         static partial void AddDialogJobs();
         static partial void AddControlJobs();
@@ -36,7 +35,6 @@ namespace Belrilor.Example
         private static int Main(string[] args)
         {
             AddCsvJobs();
-            AddLoggingJobs();
             AddSystemJobs();
             AddDialogJobs();
             AddControlJobs();

@@ -161,6 +161,16 @@ namespace Belrilor.Tests
             });
             Assert.Equal(CanBitrate.Empty, form.Settings.Bitrate);
             Assert.Equal(TimeSpan.FromSeconds(4), form.Settings.BitrateDetectTimeout);
+
+            // picking the auto-detect entry shows and keeps the timeout handed in
+            form = open(new CanSettings { Bitrate = CanBitrate.Cia500KBit, OperationMode = CanOperationModes.Standard, BitrateDetectTimeout = TimeSpan.FromSeconds(5) });
+            Show(form, () =>
+            {
+                Focused<ComboBox>(form, "mComboBitrates").SelectedItem = CanBitrate.Empty;
+                Assert.Equal(5000m, Find<NumericUpDown>(form, "mUpDownTimeout").Value);
+                Click(form, "mButtonOK");
+            });
+            Assert.Equal(TimeSpan.FromSeconds(5), form.Settings.BitrateDetectTimeout);
         }
 
         // job 2: the CAN FD settings dialog

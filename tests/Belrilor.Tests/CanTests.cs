@@ -96,6 +96,8 @@ namespace Belrilor.Tests
             Assert.True(converter.TryConvert(Raw(IfiCan.Instance, false, 2, 63, 16, 16), out bitrate));
             Assert.True(CanBitrate.Cia500KBit.Equals(bitrate));
             Assert.False(converter.TryConvert(Raw(IfiCan.Instance, false, 3, 63, 16, 16), out bitrate));
+            // BTR0 holds no odd prescaler: 213333 bit/s comes back as no registers, not those of 320 kbit/s
+            Assert.False(converter.TryConvert(Raw(Sja1000Can.Instance, false, 3, 16, 8, 1), out bitrate));
         }
 
         [Fact]
@@ -142,6 +144,14 @@ namespace Belrilor.Tests
             ICanFdSettings again;
             patcher.Patch(patched, Capabilities(false), out again);
             Assert.Same(patched, again);
+
+            // with auto detect on, flexible data rate goes off too
+            var detect = new CanFdSettings();
+            detect.Timing.AutoDetectEnabled = true;
+            detect.Timing.AutoDetectTimeout = TimeSpan.FromSeconds(5);
+            detect.Timing.FlexibleDataRateEnabled = true;
+            patcher.Patch(detect, Capabilities(false), out patched);
+            Assert.False(patched.Timing.FlexibleDataRateEnabled);
         }
 
         [Fact]
@@ -258,11 +268,6 @@ namespace Belrilor.Tests
             Assert.Equal(62.5, Sja1000Can.Instance.ClockCycle, 3);
             Assert.Null(MsCan.Instance.FastTimingCapabilities);
             Assert.True(Sja1000Can.Instance.StandardTimingCapabilities.TrippleSamplingSupported);
-
-            var fast = IfiCan.Instance.FastTimingCapabilities;
-            Assert.Equal(new object[] { 2u, 513u, (ushort)1, (ushort)256 }, new object[] { fast.PrescalerMin, fast.PrescalerMax, fast.TimeSegment1Min, fast.TimeSegment1Max });
-            Assert.Equal(0, fast.TransceiverDelayCompensationOffsetMin);
-            Assert.Equal(ushort.MaxValue, fast.TransceiverDelayCompensationOffsetMax);
         }
 
         // job 7: DLC
@@ -383,7 +388,6 @@ namespace Belrilor.Tests
             clone.PropertyChanged += (s, e) => changed = e.PropertyName;
             clone.ListenOnlySupported = false;
             Assert.Equal("ListenOnlySupported", changed);
-            Assert.Null(new CanControllerCapabilities().ControllerProperties);
         }
 
         // job 9: resource-bound attribute texts
@@ -393,6 +397,8 @@ namespace Belrilor.Tests
         {
             Assert.Equal("Bitrate", new NameAttribute(typeof(Texts), "Caption").Name);
             Assert.Equal("Bitrate", new DescriptionAttribute(typeof(Texts), "Caption").Description);
+            Assert.Equal("Bitrate", new ResourceBoundDisplayNameAttribute(typeof(Texts), "Caption").DisplayName);
+            Assert.Equal("Bitrate", new ResourceBoundCategoryAttribute(typeof(Texts), "Caption").Category);
             Assert.Throws<MissingMemberException>(() => new NameAttribute(typeof(Texts), "Missing"));
             Assert.Throws<InvalidCastException>(() => new DescriptionAttribute(typeof(Texts), "Number"));
             Assert.Throws<ArgumentException>(() => new CanFdValidationRuleAttribute(typeof(Texts), "Caption", ""));

@@ -184,6 +184,7 @@ namespace Belrilor.Tests
             string path = Save(BuildApplication());
             Edit(path, root =>
             {
+                root.Element("FormatVersion").Value = "1.5";
                 XElement[] can = root.Descendants("BusController").Where(e => (string)e.Attribute("BusType") == "CAN").ToArray();
                 can[0].SetAttributeValue("BTR0", "0");
                 can[0].SetAttributeValue("BTR1", "28");
@@ -196,6 +197,7 @@ namespace Belrilor.Tests
             Assert.Same(PredefinedCanBitTimings.Instance.Cia500KBit, ((CanController)app.FieldBusControllers[0]).Settings.Timing.StandardTiming);
             Assert.Same(PredefinedCanBitTimings.Instance.Cia125KBit, ((CanController)app.FieldBusControllers[1]).Settings.Timing.StandardTiming);
             Assert.StartsWith("CAN-2: Failed to convert legacy CAN bitrate", Assert.Single(mLogger.Errors));
+            Assert.EndsWith("(Unknown: Converted from file format V1.5)", app.Origin.ToolName);
         }
 
         [Fact]

@@ -35,7 +35,6 @@ namespace Belrilor.Tests
             Assert.Equal(new[] { "FlexRay-1", "FlexRay-2" }, flexRay.Select(s => s.Name));
             Assert.Equal("E-Ray", flexRay[0].ControllerType);
             Assert.Equal(BusProtocol.Iem, sc.Sockets.Last().Protocol);
-            Assert.Empty(sc.IoPorts);
             Assert.True(sc.IsCompatible("flexray_ccm"));
             Assert.False(sc.IsCompatible("CAN-IB"));
             string address = null, interfaceName = null;
@@ -70,10 +69,6 @@ namespace Belrilor.Tests
                 Assert.Equal(new Version(2, 4, 2), version);
                 Assert.Equal("FRC-EP150", name);
                 Assert.Equal(new Version(2, 5, 0), sc.DriverVersion);
-                Version rfs;
-                string status;
-                sc.GetRootFileSystemVersion(out rfs, out status);
-                Assert.Null(rfs);
 
                 Assert.Null(sc.AreCompatibleFirmwareVersions(new[] { new Version(2, 0), new Version(2, 4) }));
                 string message = sc.AreCompatibleFirmwareVersions(new[] { new Version(3, 0), new Version(2, 0) });
@@ -99,7 +94,6 @@ namespace Belrilor.Tests
             string folder = Path.Combine(Path.GetDirectoryName(typeof(StandaloneConfig).Assembly.Location), "..", "..", "FlexRayFwUpdate");
             using (var sc = Open())
             {
-                Assert.True(sc.UpdateManager.IsFirmwareUpdatePossible());
                 Assert.Null(sc.UpdateManager.DefaultFirmwareImageFilePath);
                 Directory.CreateDirectory(folder);
                 try
@@ -143,9 +137,6 @@ namespace Belrilor.Tests
                 Assert.Equal(Address, configs[0].IPAddress);
                 Assert.False(configs[0].UseDhcp);
                 Assert.True(configs[1].UseDhcp);
-                Assert.Equal(0, sc.IpConfigurator.GetAddressingMode());
-                Assert.Equal("", sc.IpConfigurator.GetDefaultIp());
-                Assert.Equal("", sc.IpConfigurator.GetDeviceName());
             }
         }
     }

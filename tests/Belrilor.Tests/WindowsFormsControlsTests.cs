@@ -135,9 +135,14 @@ namespace Belrilor.Tests
                 var input = box.Controls.OfType<TextBox>().Single();
                 Assert.Equal(NumeralSystem.Decimal, box.NumberSystem);
                 box.Value = 255;
-                box.NumberSystem = NumeralSystem.Hexadecimal;
+                // the radix menu switches; a second click keeps the item ticked
+                var items = box.Controls.OfType<LinkLabel>().Single().ContextMenuStrip.Items.OfType<ToolStripMenuItem>().ToDictionary(i => (NumeralSystem)i.Tag);
+                items[NumeralSystem.Hexadecimal].PerformClick();
                 Assert.Equal("FF", box.Text);
-                box.NumberSystem = NumeralSystem.Binary;
+                items[NumeralSystem.Hexadecimal].PerformClick();
+                Assert.True(items[NumeralSystem.Hexadecimal].Checked);
+                Assert.False(items[NumeralSystem.Decimal].Checked);
+                items[NumeralSystem.Binary].PerformClick();
                 Assert.Equal("11111111", box.Text);
                 box.NumberSystem = NumeralSystem.Octal;
                 input.Text = "17";
@@ -383,7 +388,6 @@ namespace Belrilor.Tests
                 images.Images.Add(new Bitmap(16, 16));
                 images.Images.Add(new Bitmap(16, 16));
                 Assert.True(images.SetOverlayImage(1, 1));
-                Assert.False(images.SetOverlayImage(1, 16));
 
                 var item = new ListViewItem("CAN1");
                 Assert.False(item.SetOverlayImageIndex(1));

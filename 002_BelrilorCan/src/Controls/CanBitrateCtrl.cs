@@ -456,15 +456,18 @@ namespace Belrilor.Can.Controls
             {
                 this.mPnlTimeout.Visible = true;
 
+                // The timeout is read before the range is set, as setting the range clamps the
+                // up-down's value and its ValueChanged handler stores that value.
                 // The range and step are set before Value because a NumericUpDown value outside
                 // Minimum and Maximum throws.
+                TimeSpan autoDetectTimeout = AutoDetectTimeout;
                 mUpDownTimeout.Minimum = (decimal)AutoDetectTimeoutMin.TotalMilliseconds;
                 mUpDownTimeout.Maximum = (decimal)AutoDetectTimeoutMax.TotalMilliseconds;
                 mUpDownTimeout.Increment = (decimal)AutoDetectTimeoutIncrement.TotalMilliseconds;
 
                 try
                 {
-                    mUpDownTimeout.Value = (decimal)AutoDetectTimeout.TotalMilliseconds;
+                    mUpDownTimeout.Value = (decimal)autoDetectTimeout.TotalMilliseconds;
                 }
                 catch (Exception)
                 {

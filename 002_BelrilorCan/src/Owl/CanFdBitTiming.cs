@@ -75,16 +75,16 @@ namespace Belrilor.Can     {
                 return false;
             }
 
+            if (!this.FlexibleDataRateEnabled.Equals(other.FlexibleDataRateEnabled))             {
+                return false;
+            }
+
             if (this.AutoDetectEnabled)             {
                 if (!this.AutoDetectTimeout.Equals(other.AutoDetectTimeout))                 {
                     return false;
                 }
 
                 return true;
-            }
-
-            if (!this.FlexibleDataRateEnabled.Equals(other.FlexibleDataRateEnabled))             {
-                return false;
             }
 
             if (!this.StandardTiming.Equals(other.StandardTiming))             {
