@@ -101,6 +101,7 @@ namespace Belrilor.Can
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CanBitTimingRaw(CanBitTimingRaw timing) : this(timing.ControllerProperties, timing.IsFastDataTiming, timing.Prescaler, timing.TimeSegment1, timing.TimeSegment2, timing.SynchronizationJumpWidth, timing.TransceiverDelayCompensationOffset, timing.IsReadOnly, timing.Sampling, timing.mName)
 		{
+			mIsCanFdCompatible = timing.IsCanFdCompatible;
 		}
 
 		#endregion
@@ -178,9 +179,20 @@ namespace Belrilor.Can
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int GetHashCode()
 		{
-			// Hash code is per reference while Equals compares values, so equal timings can land
-			// in different hash buckets.
-			return base.GetHashCode();
+			// Hash code is built from the same values that Equals compares.
+			unchecked
+			{
+				int hash = ControllerProperties.GetHashCode();
+				hash = hash * 31 + IsFastDataTiming.GetHashCode();
+				hash = hash * 31 + Prescaler.GetHashCode();
+				hash = hash * 31 + TimeSegment1;
+				hash = hash * 31 + TimeSegment2;
+				hash = hash * 31 + SynchronizationJumpWidth;
+				hash = hash * 31 + Sampling.GetHashCode();
+				hash = hash * 31 + TransceiverDelayCompensationOffset;
+				hash = hash * 31 + Name.GetHashCode();
+				return hash;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
