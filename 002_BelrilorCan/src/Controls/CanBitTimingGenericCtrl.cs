@@ -339,6 +339,12 @@ namespace Belrilor.Can.Controls
                 return;
             }
 
+            if( updBtn.ReadOnly )
+            {
+                this.UpdateTimeSegmentTs1();
+                return;
+            }
+
             this.SetTimeSegment1( (ushort)updBtn.Value );
         }
 
@@ -350,7 +356,7 @@ namespace Belrilor.Can.Controls
         private void OnTs1UpDownLeaveCtrl( object sender, System.EventArgs e )
         {
             NumericUpDown updBtn = sender as NumericUpDown;
-            if( updBtn == null )
+            if( updBtn == null || updBtn.ReadOnly )
             {
                 return;
             }
@@ -381,6 +387,12 @@ namespace Belrilor.Can.Controls
                 return;
             }
 
+            if( updBtn.ReadOnly )
+            {
+                this.UpdateTimeSegmentSync();
+                return;
+            }
+
             this.SetTimeSegmentSync( (ushort)updBtn.Value );
         }
 
@@ -392,7 +404,7 @@ namespace Belrilor.Can.Controls
         private void OnSyncJumpUpDownLeaveCtrl( object sender, System.EventArgs e )
         {
             NumericUpDown updBtn = sender as NumericUpDown;
-            if( updBtn == null )
+            if( updBtn == null || updBtn.ReadOnly )
             {
                 return;
             }
@@ -421,6 +433,12 @@ namespace Belrilor.Can.Controls
 
             // Storing segment 2 typically makes the timing raise TimeSegment2 and SamplePoint
             // notifications, which refresh the jump width limit and the sample point text.
+            if( updBtn.ReadOnly )
+            {
+                this.UpdateTimeSegmentTs2();
+                return;
+            }
+
             this.SetTimeSegment2( (ushort)updBtn.Value );
         }
 
@@ -432,7 +450,7 @@ namespace Belrilor.Can.Controls
         private void OnTs2UpDownLeaveCtrl( object sender, System.EventArgs e )
         {
             NumericUpDown updBtn = sender as NumericUpDown;
-            if( updBtn == null )
+            if( updBtn == null || updBtn.ReadOnly )
             {
                 return;
             }
@@ -458,6 +476,12 @@ namespace Belrilor.Can.Controls
                 return;
             }
 
+            if( updBtn.ReadOnly )
+            {
+                this.UpdateBitsPerSecond();
+                return;
+            }
+
             // The uint cast is safe because Maximum is 10,000,000.
             this.SetBitsPerSecond( (uint)updBtn.Value );
         }
@@ -470,7 +494,7 @@ namespace Belrilor.Can.Controls
         private void OnUpDownBitsPerSecondLeaveCtrl( object sender, System.EventArgs e )
         {
             NumericUpDown updBtn = sender as NumericUpDown;
-            if( updBtn == null )
+            if( updBtn == null || updBtn.ReadOnly )
             {
                 return;
             }
@@ -516,6 +540,7 @@ namespace Belrilor.Can.Controls
         {
             if( disposing )
             {
+                this.AssignTiming( m_Timing, false );
                 if( components != null )
                 {
                     // The container owns only the tooltip. The child controls are disposed by
