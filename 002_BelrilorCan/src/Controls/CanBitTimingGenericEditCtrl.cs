@@ -113,12 +113,13 @@ namespace Belrilor.Can.Controls
     /// </summary>
     public bool CanFdCompatibilitySupported
     {
-      get { return mCanFdCompatibleCheckBox.Visible; }
+      get { return m_canFdCompatibilitySupported; }
       set
       {
-        if (value == mCanFdCompatibleCheckBox.Visible)
+        if (value == m_canFdCompatibilitySupported)
           return;
         //
+        m_canFdCompatibilitySupported = value;
         mCanFdCompatibleCheckBox.Visible = value;
         // Toggling visibility always clears the tick. Whether the selected timing's flag changes
         // depends on the focus predicate, because the handler only writes back when the box counts
@@ -440,6 +441,10 @@ namespace Belrilor.Can.Controls
     /// Template to default to.
     /// </summary>
     private ICanBitTimingGeneric m_template;
+    /// <summary>
+    /// Whether CAN-FD compatibility editing is supported.
+    /// </summary>
+    private bool m_canFdCompatibilitySupported = true;
     /// <summary>
     /// Required designer variable.
     /// </summary>
