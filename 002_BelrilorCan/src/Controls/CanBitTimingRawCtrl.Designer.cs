@@ -137,6 +137,7 @@ namespace Belrilor.Can.Controls
     {
       if (disposing)
       {
+        AttachTiming(mTiming, false);
         if (components != null)
         {
           components.Dispose();
