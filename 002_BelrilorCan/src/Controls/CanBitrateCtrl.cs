@@ -629,7 +629,10 @@ namespace Belrilor.Can.Controls
                 // last has been set when the auto-detect entry is selected.
                 UpdateBitrateList();
                 OnListChanged();
-                UpdateAutoDetectTimeout();
+                if (mCbBitrates.SelectedItem != null && AutoDetectBitrate.Equals(SelectedBitrate))
+                {
+                    UpdateAutoDetectTimeout();
+                }
                 break;
             }
             while (false);
