@@ -450,6 +450,7 @@ namespace Belrilor.Can.Controls
         {
             if (disposing)
             {
+                AttachTimingEvents(_timing, false);
                 if (_components != null)
                 {
                     _components.Dispose();
