@@ -386,6 +386,11 @@ namespace Belrilor.Can.Controls
 		/// <param name="disposing">true if Managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				this.Settings_Changed(_settings, false);
+				this.ControllerCapabilities_Changed(_controllerCapabilities, false);
+			}
 			if (disposing && (this.components != null))
 			{
 				this.components.Dispose();
@@ -698,6 +703,7 @@ namespace Belrilor.Can.Controls
 			}
 			
 			mGroupBoxBusOff.Enabled = (!_busOffRecoveryReadOnly) && this.ControllerCapabilities.BusOffRecoverySupported;
+			mTimeoutBusOffCtrl.Enabled = (!this.BusOffRecoveryReadOnly);
 			mCheckBoxBusOff.Checked = ((this.Settings.OperationMode & CanOperationModes.BusOffRecovery) != 0);
 		}
 
