@@ -151,7 +151,7 @@ namespace Belrilor.Can.Controls
             // With no selection, standard-rate validation falls back to the predefined 500 kBit
             // timing.
             settings.Timing.StandardTiming = standardTiming ?? PredefinedCanBitTimings.Instance.Cia500KBit;
-            settings.Timing.FastTiming = fastTiming ?? PredefinedCanBitTimings.Instance.CiaFd10000KBit;
+            settings.Timing.FastTiming = fastTiming ?? PredefinedCanBitTimings.Instance.CiaFd5000KBit;
         }
 
         /// <summary>
