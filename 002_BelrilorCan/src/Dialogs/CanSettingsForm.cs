@@ -483,10 +483,10 @@ namespace Belrilor.Can.Dialogs {
             set {
                 this.mAllowConcurrentFrameFormat = value;
                 // When concurrency is turned off with both formats checked, standard is kept if
-                // extended is supported. Otherwise extended is kept. Clearing a box fires
+                // standard is supported. Otherwise extended is kept. Clearing a box fires
                 // OnCheckedChanged, which applies the settings.
                 if (!value && this.mCheckBoxStandardFrame.Checked && this.mCheckBoxExtendedFrame.Checked) {
-                    if (this.EnableExtendedFrameFormat) {
+                    if (this.EnableStandardFrameFormat) {
                         this.mCheckBoxExtendedFrame.Checked = false;
                     }
                     else {
