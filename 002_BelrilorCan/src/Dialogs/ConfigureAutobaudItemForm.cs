@@ -50,6 +50,7 @@ namespace Belrilor.Can.Dialogs
       { 
         mCapabilities = value; 
         mCanCtrlBitTiming.ControllerCapabilities = mCapabilities;
+        InitCapabilities();
       }
     }
 
@@ -116,8 +117,7 @@ namespace Belrilor.Can.Dialogs
       mCanCtrlBitTiming.AutobaudTimings = new List<ICanFdBitTiming>();
 
       // At construction ControllerCapabilities is still null, so this applies nothing; the
-      // designer defaults from InitializeComponent stay until capabilities are set and a Timing or
-      // OperationMode change arrives.
+      // designer defaults from InitializeComponent stay until capabilities are set.
       InitCapabilities();
     }
 
