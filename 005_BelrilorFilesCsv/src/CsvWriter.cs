@@ -326,7 +326,13 @@ namespace Belrilor.Files.Csv
                 }
                 if (nIndx < columns.Count && null != columns[nIndx])
                 {
-                    sb.Append(columns[nIndx]);
+                    string strVal = columns[nIndx];
+                    if ((!string.IsNullOrEmpty(m_strColSeparator) && strVal.Contains(m_strColSeparator))
+                        || strVal.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0)
+                    {
+                        strVal = "\"" + strVal.Replace("\"", "\"\"") + "\"";
+                    }
+                    sb.Append(strVal);
                 }
             }
             m_streamw.WriteLine(sb);
