@@ -12,9 +12,13 @@ namespace Belrilor.Logging.Log4Net
       m_repositories = new Dictionary<log4net.Repository.ILoggerRepository, Belrilor.Logging.ILoggerRepository>();
 
       log4net.Core.IRepositorySelector selector = log4net.Core.LoggerManager.RepositorySelector;
-      // Only repositories created after this subscription are tracked; ones that already exist are
-      // never added.
+      // Repositories created after this subscription are tracked through the event; ones that
+      // already exist are added below.
       selector.LoggerRepositoryCreatedEvent += OnRepositoryCreated;
+      foreach (log4net.Repository.ILoggerRepository existing in selector.GetAllRepositories())
+      {
+        GetOrAddRepository(existing);
+      }
     }
 
     #endregion
