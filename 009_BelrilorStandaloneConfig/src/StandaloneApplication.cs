@@ -714,9 +714,9 @@ namespace Belrilor.StandaloneConfig
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // Equals compares by value while this hash comes from the base class; two applications
-            // that are equal by Equals are not shown to share a hash code.
-            return base.GetHashCode();
+            // The hash is built from ID, which Equals compares, so applications that are equal by
+            // Equals share a hash code.
+            return ID.GetHashCode();
         }
 
         /// <summary>
