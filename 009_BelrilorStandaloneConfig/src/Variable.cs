@@ -159,7 +159,7 @@ namespace Belrilor.StandaloneConfig
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name.GetHashCode();
         }
 
         public override string ToString()
@@ -187,11 +187,12 @@ namespace Belrilor.StandaloneConfig
             result = false;
             ConversionError error = ConversionError.None;
             VariableType modType;
-            if (!Enum.TryParse(DataType, out modType))
+            if (!Enum.TryParse(DataType, out modType) || !Enum.IsDefined(typeof(VariableType), modType))
             {
                 error |= ConversionError.Type;
+                modType = default(VariableType);
             }
-            // If DataType names no VariableType member, modType is left at its default, Int8, so
+            // If DataType names no VariableType member, modType falls back to its default, Int8, so
             // the value is still parsed as a signed byte even though the Type flag is already set.
             Type dataType = _variableTypes[modType];
             if (modType == VariableType.IPV4Address)
