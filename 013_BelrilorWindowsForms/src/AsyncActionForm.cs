@@ -203,10 +203,10 @@ namespace Belrilor.Windows.Forms
             {
                 if (this.InvokeRequired)
                 {
-                    // Invoke blocks until the UI thread runs the handler. Routing the call through
-                    // another pool thread keeps the action's thread from waiting on the UI. The
+                    // BeginInvoke posts the call without waiting, so the action's thread does not
+                    // wait on the UI and updates keep their order. The
                     // re-entered call then takes the else branch.
-                    System.Threading.ThreadPool.QueueUserWorkItem((state) => this.Invoke(new PropertyChangedEventHandler(OnStateObjectPropertyChanged), new object[] { c, e }));
+                    this.BeginInvoke(new PropertyChangedEventHandler(OnStateObjectPropertyChanged), new object[] { c, e });
                 }
                 else
                 {
