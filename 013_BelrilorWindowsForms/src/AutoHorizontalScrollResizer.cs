@@ -69,7 +69,7 @@ namespace Belrilor.Windows.Forms
 			}
 			else
 			{
-				child.Width = this.container.Width - child.Margin.Left - child.Margin.Right;
+				child.Width = this.container.Width - Math.Max(child.Location.X, child.Margin.Left) - child.Margin.Right;
 			}
 			// A visible horizontal scroll bar takes height from the client area, so the child is
 			// shortened by the system bar height to stay above it.
