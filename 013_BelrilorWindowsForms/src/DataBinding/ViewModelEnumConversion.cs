@@ -105,7 +105,7 @@ namespace Belrilor.Windows.Forms.DataBinding
                 errorLog.Add(DataBinding_Resources.ValueNotInEnumRange);
             }
             // The caller's rule is optional, and a rule that returns null adds nothing.
-            var currentErrors = _validationRule?.Invoke(c.Value);
+            var currentErrors = _validationRule?.Invoke((null != c) ? c.Value : default(TValue));
             if (null != currentErrors) errorLog.AddRange(currentErrors);
             return errorLog;
         }
