@@ -197,7 +197,10 @@ namespace Belrilor.Windows.Forms.DataBinding
 
 			var errorProvider = _errorProvider;
 			if (errorProvider != null)
-				errorProvider.SetError(args.Binding.Control, args.ErrorText);
+				errorProvider.SetError(args.Binding.Control,
+					viewModel != null && args.BindingCompleteState != BindingCompleteState.Exception
+						? (viewModel.IsValid ? null : viewModel.Error)
+						: args.ErrorText);
 		}
 	}
 }
