@@ -196,9 +196,9 @@ namespace Belrilor.Windows.Forms
 			get
 			{
 				var pNode = m_Parent;
-				// A pending parent recorded in m_Parent wins; otherwise the real parent is
-				// returned, or null if it is a plain TreeNode.
-				return (pNode != null)
+				// A pending parent recorded in m_Parent wins while its pending list still holds
+				// this node; otherwise the real parent is returned, or null if it is a plain TreeNode.
+				return (pNode != null && pNode.m_Nodes != null && pNode.m_Nodes.Contains(this))
 					? pNode
 					: base.Parent as MultiSelectTreeNode;
 			}
@@ -306,7 +306,7 @@ namespace Belrilor.Windows.Forms
 		{
 			// Checked before deferred mode starts, so this counts the real children; a second call
 			// also throws because the loading node is then a child.
-			if (Nodes.Count > 0)
+			if (base.Nodes.Count > 0)
 				throw new InvalidOperationException("It's not valid to initiate a deferred TreeNode visualization when there were already childs added.");
 			if (IsExpanded)
 				throw new InvalidOperationException("It's not valid to initiate a deferred visualization on an already expanded TreeNode.");
@@ -363,9 +363,14 @@ namespace Belrilor.Windows.Forms
 						node.m_Parent = null;
 					break;
 				case NotifyCollectionChangedAction.Replace:
+					foreach (var node in e.OldItems.OfType<MultiSelectTreeNode>())
+						node.m_Parent = null;
+					foreach (var node in e.NewItems.OfType<MultiSelectTreeNode>())
+						node.m_Parent = this;
+					break;
 				case NotifyCollectionChangedAction.Move:
-				// These actions leave m_Parent untouched, so replacing or clearing pending
-				// children keeps their old parent link.
+				// Move keeps the same children; after Reset the removed children are no longer
+				// in m_Nodes, which the Parent property checks.
 				case NotifyCollectionChangedAction.Reset:
 					break;
 				default:
