@@ -101,7 +101,7 @@ namespace Belrilor.Windows.Forms
 				nodeEnum = this.GetMultiSelectTreeNodeEnumerator(null);
 				// The restart from the first node does not climb to parent levels, since the walk
 				// from the first root already covers every root and its descendants.
-				node = this.Search(nodeEnum, searchActiveNode, false, condition);
+				node = this.Search(nodeEnum, false, false, condition);
 			} // if
 
 			if (node != null)
