@@ -295,8 +295,8 @@ namespace Belrilor.Windows.Forms
             // property to true and OptionsDialog.AutoSizeMode to GrowAndShrink. However
             // during testing (the first AutoSize run) we noticed obnoxious rendering issues
             // so we took the approach of auto-sizing ourselves.
-            int maxWidth = m_controls.Max(c => c.Gui.MinimumSize.Width);
-            int maxHeight = m_controls.Max(c => c.Gui.MinimumSize.Height);
+            int maxWidth = m_controls.Select(c => c.Gui.MinimumSize.Width).DefaultIfEmpty(0).Max();
+            int maxHeight = m_controls.Select(c => c.Gui.MinimumSize.Height).DefaultIfEmpty(0).Max();
 
             Size panel = m_panel.Size;
 
