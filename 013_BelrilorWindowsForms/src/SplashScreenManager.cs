@@ -33,6 +33,7 @@ namespace Belrilor.Windows.Forms
             // The form gets its own message loop on this thread through Application.Run, and it is
             // created there.
             Thread thread = new Thread(new ThreadStart(InternalLoadSplashScreen));
+            _started = true;
             thread.Start();
             // Blocks the calling thread for the load delay in milliseconds so the splash has time
             // to appear before work continues.
@@ -44,8 +45,11 @@ namespace Belrilor.Windows.Forms
         {
             if (_splashScreen != null)
             {
-                // If the form has not been created yet, nothing is queued, so the splash is not
-                // closed by this call.
+                // Waits until the splash thread has loaded the form, so the close can be queued.
+                if (_started)
+                {
+                    _loadedEvent.WaitOne();
+                }
                 if (_splashScreen.Gui.Created)
                 {
                     ClosingDelegate closeSplashScreenDelegate = new ClosingDelegate(InternalCloseSplashScreen);
@@ -58,7 +62,9 @@ namespace Belrilor.Windows.Forms
 
         private void InternalLoadSplashScreen()
         {
-            Application.Run((Form)_splashScreen.Gui);
+            Form form = (Form)_splashScreen.Gui;
+            form.Load += delegate { _loadedEvent.Set(); };
+            Application.Run(form);
         }
 
         private void InternalCloseSplashScreen()
@@ -76,6 +82,8 @@ namespace Belrilor.Windows.Forms
         private ISplashScreen _splashScreen;
         private int _loadDelay;
         private int _closeDelay;
+        private volatile bool _started;
+        private ManualResetEvent _loadedEvent = new ManualResetEvent(false);
 
         #endregion Fields
     }
