@@ -177,6 +177,7 @@ namespace Belrilor.Lin.Controls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && null != _settings) _settings.PropertyChanged -= HandleSettingsProperties;
             if (disposing && (components != null))
             {
                 components.Dispose();
