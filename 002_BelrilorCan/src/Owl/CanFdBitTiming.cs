@@ -108,7 +108,7 @@ namespace Belrilor.Can     {
         /// </returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return this.AutoDetectEnabled ? this.AutoDetectTimeout.GetHashCode() : this.StandardTiming.GetHashCode();
         }
 
         /// <summary>
