@@ -74,7 +74,7 @@ namespace Belrilor.StandaloneConfig
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return InterfaceType.GetHashCode() ^ AddressIndex.GetHashCode();
         }
 
         /// <summary>
