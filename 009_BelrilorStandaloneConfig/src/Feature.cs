@@ -50,7 +50,7 @@ namespace Belrilor.StandaloneConfig
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name.GetHashCode();
         }
 
         /// <summary>
