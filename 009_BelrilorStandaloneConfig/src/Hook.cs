@@ -97,7 +97,7 @@ namespace Belrilor.StandaloneConfig
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return AssemblyPath.GetHashCode();
         }
 
         /// <summary>
