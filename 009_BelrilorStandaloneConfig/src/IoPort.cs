@@ -91,7 +91,7 @@ namespace Belrilor.StandaloneConfig
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Number.GetHashCode();
         }
 
         /// <summary>
