@@ -229,7 +229,7 @@ namespace Belrilor.StandaloneConfig
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.LongName.GetHashCode();
         }
 
 
