@@ -171,6 +171,26 @@ namespace Belrilor.Tests
                 Click(form, "mButtonOK");
             });
             Assert.Equal(TimeSpan.FromSeconds(5), form.Settings.BitrateDetectTimeout);
+
+            // the bitrate control loading with a fixed bitrate selected keeps the timeout handed in
+            var bitrates = new CanBitrateCtrl { AutoDetectTimeout = TimeSpan.FromSeconds(5) };
+            var host = new Form { ClientSize = bitrates.Size };
+            host.Controls.Add(bitrates);
+            Show(host, () =>
+            {
+                Assert.NotEqual(bitrates.AutoDetectBitrate, bitrates.SelectedBitrate);
+                Assert.Equal(TimeSpan.FromSeconds(5), bitrates.AutoDetectTimeout);
+                host.Close();
+            });
+        }
+
+        [Fact]
+        public void CanSettingsFormKeepsTheSupportedFrameFormatWhenConcurrencyIsTurnedOff()
+        {
+            var form = new CanSettingsForm { Settings = new CanSettings { Bitrate = CanBitrate.Cia500KBit, OperationMode = CanOperationModes.Standard | CanOperationModes.Extended } };
+            form.EnableStandardFrameFormat = false;
+            form.AllowConcurrentFrameFormat = false;
+            Assert.Equal(CanOperationModes.Extended, form.Settings.OperationMode);
         }
 
         // job 2: the CAN FD settings dialog
@@ -229,6 +249,11 @@ namespace Belrilor.Tests
                 Click(form, "mButtonOK");
             });
             Assert.False(form.Settings.Timing.FlexibleDataRateEnabled);
+
+            // the bus-off timeout follows its group once the read-only flag is cleared
+            var ctrl = new CanFdSettingsCtrl { BusOffRecoveryReadOnly = true, ControllerCapabilities = Capabilities(true) };
+            ctrl.BusOffRecoveryReadOnly = false;
+            Assert.True(Find<TimeoutCtrl>(ctrl, "mTimeoutBusOffCtrl").Enabled);
         }
 
         // job 3: the autobaud list and its item dialog
@@ -348,6 +373,17 @@ namespace Belrilor.Tests
                 Assert.True(timings[0].IsCanFdCompatible);
                 Click(ctrl, "mButtonDelete");
                 Assert.Empty(timings);
+
+                // a read-only timing keeps its values when a spin arrow is pressed and the field left
+                var locked = new CanBitTimingGeneric(500000, 8, 2, 2, true, false, "fixed");
+                timings.Add(locked);
+                ctrl.Timings = timings;
+                Focused<ComboBox>(ctrl, "mComboTimings").SelectedItem = locked;
+                var ts1 = Focused<NumericUpDown>(ctrl, "mUpDownTs1");
+                ts1.UpButton();
+                Focused<TextBox>(ctrl, "mNameTextBox");
+                Assert.Equal(8, (int)locked.TimeSegment1);
+                Assert.Equal(8m, ts1.Value);
                 host.Close();
             });
         }

@@ -337,8 +337,10 @@ namespace Belrilor.Tests
             Assert.Contains("TransceiverDelayCompensationOffset", changed);
             Assert.Contains("SynchronizationJumpWidth", changed);
 
+            fast.IsCanFdCompatible = false;
             var copy = (CanBitTimingRaw)fast.Clone();
             Assert.True(fast.Equals(copy));
+            Assert.False(copy.IsCanFdCompatible);
             copy.TimeSegment1 = 19;
             Assert.False(fast.Equals(copy));
 

@@ -38,8 +38,9 @@ namespace Belrilor.Tests
                 {
                     writer.Write(new Row { Name = "CAN1", Bitrate = 500000, NotAColumn = "x" });
                     writer.Write(new Row { Bitrate = 125000 });
+                    writer.Write(new Row { Name = "CAN;\"2\"", Bitrate = 250000 });
                 }
-                Assert.Equal(new[] { "Name;Bitrate", "CAN1;500000", ";125000" }, File.ReadAllLines(path));
+                Assert.Equal(new[] { "Name;Bitrate", "CAN1;500000", ";125000", "\"CAN;\"\"2\"\"\";250000" }, File.ReadAllLines(path));
             }
             finally
             {

@@ -133,7 +133,10 @@ namespace Belrilor.Tests
         [Fact]
         public void Log4NetRepositoriesAreTrackedUntilShutdown()
         {
+            string before = "before-" + Guid.NewGuid();
+            log4net.LogManager.CreateRepository(before);
             var manager = new Log4NetLogManager();
+            Assert.True(manager.Repositories.ContainsKey(before));
             string name = "created-" + Guid.NewGuid();
             string direct = "direct-" + Guid.NewGuid();
 

@@ -247,6 +247,10 @@ namespace Belrilor.Tests
             variable.MinValue = variable.MaxValue = "";
             Assert.False(variable.TryParse("1", out result));
             Assert.EndsWith("wrong datatype", variable.Error);
+
+            variable.DataType = "99";
+            Assert.False(variable.TryParse("1", out result));
+            Assert.EndsWith("wrong datatype", variable.Error);
         }
     }
 }

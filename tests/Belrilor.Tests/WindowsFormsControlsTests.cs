@@ -247,8 +247,12 @@ namespace Belrilor.Tests
                 tree.Nodes.Add(bus);
                 tree.Nodes.Add(can);
                 bus.BeginDeferredVisualization("loading", -1);
+                Assert.Throws<InvalidOperationException>(() => bus.BeginDeferredVisualization("loading", -1));
                 var lin = new MultiSelectTreeNode("LIN");
-                bus.Nodes.Add(lin);
+                var replaced = new MultiSelectTreeNode("FlexRay");
+                bus.Nodes.Add(replaced);
+                bus.Nodes[0] = lin;
+                Assert.Null(replaced.Parent);
                 Assert.Same(bus, lin.Parent);
                 Assert.Equal("loading", ((TreeNode)((TreeNodeCollection)((TreeNode)bus).Nodes)[0]).Text);
 
@@ -273,6 +277,9 @@ namespace Belrilor.Tests
                 var nodeSearcher = new NodeSearcher(tree);
                 Assert.True(nodeSearcher.Search("can channel", true));
                 Assert.Same(can, tree.SelectedNode);
+                // no exact match left, so the continued search takes the partial one in the first root
+                Assert.True(nodeSearcher.Search("bu", false));
+                Assert.Same(bus, tree.SelectedNode);
                 Assert.True(nodeSearcher.Search("I", true));
                 Assert.Same(lin, tree.SelectedNode);
             }
@@ -415,6 +422,8 @@ namespace Belrilor.Tests
                 Assert.Equal("3", textBox.Text);
                 textBox.Text = "7";
                 Assert.Equal(7, count.Value);
+                textBox.Text = "-2";
+                Assert.Equal("negative" + Environment.NewLine, errors.GetError(textBox));
                 count.Value = -1;
                 Assert.False(count.IsValid);
                 Assert.Equal("negative" + Environment.NewLine, errors.GetError(textBox));
@@ -481,6 +490,10 @@ namespace Belrilor.Tests
                 panel.Width = 100;
                 Assert.Equal(200, child.Width);
                 Assert.True(panel.AutoScroll);
+                // a child placed further right than its margin keeps its right margin inside the panel
+                child.Left = 50;
+                panel.Width = 300;
+                Assert.Equal(245, child.Width);
             }
         }
     }

@@ -184,6 +184,12 @@ namespace Belrilor.Tests
                 Assert.Equal(3, address.Saved + display.Saved + extra.Saved);
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
+
+            using (var empty = new OptionsDialog(new IOptionConfigurationControl[0], new NoHelp(), messageBox, new string[0]))
+            {
+                empty.Show();
+                Assert.True(empty.Visible);
+            }
         }
 
         private class StepPage : IWizardPage
@@ -308,6 +314,25 @@ namespace Belrilor.Tests
             }
         }
 
+        /// <summary>
+        /// A splash whose own thread takes a while before it gets the form.
+        /// </summary>
+        private class SlowSplash : ISplashScreen
+        {
+            public readonly Form Form = new SplashScreen(new Bitmap(48, 36));
+            private readonly Thread creator = Thread.CurrentThread;
+
+            public Form Gui
+            {
+                get
+                {
+                    if (Thread.CurrentThread != creator)
+                        Thread.Sleep(300);
+                    return Form;
+                }
+            }
+        }
+
         [Fact]
         public void SplashScreenManagerShowsTheSplashOnItsOwnThreadAndHidesIt()
         {
@@ -322,6 +347,14 @@ namespace Belrilor.Tests
             manager.HideSplashScreen();
             Pump(() => splash.IsDisposed);
             Assert.True(splash.IsDisposed);
+
+            // hidden at once, before the splash thread has made the form
+            var slow = new SlowSplash();
+            var slowManager = new SplashScreenManager(slow, 0, 0);
+            slowManager.ShowSplashScreen();
+            slowManager.HideSplashScreen();
+            Pump(() => slow.Form.IsDisposed);
+            Assert.True(slow.Form.IsDisposed);
         }
     }
 }
