@@ -23,7 +23,7 @@ namespace Belrilor.StandaloneConfig
 			FlexRayController flexRayController = controller as FlexRayController;
 			if (flexRayController == null)
 			{
-				throw new ArgumentException(string.Format("{0} is not of type {1}", (object)controller, (object)typeof(FlexRayController)));
+				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, typeof(FlexRayController)));
 			}
 			// WriteAttribute is used here instead of XmlWriter.WriteAttributeString, as for file
 			// paths, because the value goes through a cast to string first.
@@ -41,7 +41,7 @@ namespace Belrilor.StandaloneConfig
 			EtherCatController etherCatController = controller as EtherCatController;
 			if (etherCatController == null)
 			{
-				throw new ArgumentException(string.Format("{0} is not of type {1}", (object)controller, (object)typeof(EtherCatController)));
+				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, typeof(EtherCatController)));
 			}
 			// The controller type is stored by enum name, so renaming a member breaks reading
 			// older files.
@@ -62,7 +62,7 @@ namespace Belrilor.StandaloneConfig
 				// The controller and writer are passed as object; a non-LinController throws here,
 				// but a writer that is not an XmlWriter throws InvalidCastException on the next
 				// cast.
-				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, (object)typeof(LinController)));
+				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, typeof(LinController)));
 			}
 			XmlWriter xmlWriter = (XmlWriter)writer;
 			xmlWriter.WriteAttributeString("Bitrate", linController.Bitrate.ToString());
@@ -79,7 +79,7 @@ namespace Belrilor.StandaloneConfig
 		{
 			CanController canController = controller as CanController;
 			if (canController == null)
-				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, (object)typeof(CanController)));
+				throw new ArgumentException(string.Format("{0} is not of type {1}", controller, typeof(CanController)));
 			XmlWriter xmlWriter = (XmlWriter)writer;
 			ICanFdSettings canFdSettings = (ICanFdSettings)canController.Settings;
 			// Operation modes and the recovery timeout are written as attributes, so they must

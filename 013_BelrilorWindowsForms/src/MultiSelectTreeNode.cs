@@ -341,7 +341,7 @@ namespace Belrilor.Windows.Forms
 					// falls back to base.Parent.
 					node.m_Parent = null;
 					base.Nodes.Add(node);
-					((MultiSelectTreeNode)node).OnDeferredVisualizationFinished();
+					node.OnDeferredVisualizationFinished();
 				}
 				// Raises Reset, which changes no parent links; the children have already been
 				// detached above.

@@ -329,7 +329,7 @@ namespace Belrilor.Can.Dialogs {
                 // The box the user just cleared stays cleared and the other format is switched on.
                 // Setting Checked re-enters this handler, and the second pass finds a valid state
                 // and only applies the settings.
-                if ((object)this.mCheckBoxStandardFrame == (object)(sender as CheckBox)) {
+                if (this.mCheckBoxStandardFrame == sender as CheckBox) {
                     this.mCheckBoxExtendedFrame.Checked = true;
                 }
                 else {
@@ -342,7 +342,7 @@ namespace Belrilor.Can.Dialogs {
             if (this.mCheckBoxStandardFrame.Checked && this.mCheckBoxExtendedFrame.Checked && !this.AllowConcurrentFrameFormat) {
                 // Without concurrent formats, the box the user just checked wins and the other one
                 // is cleared.
-                if ((object)this.mCheckBoxStandardFrame == (object)(sender as CheckBox)) {
+                if (this.mCheckBoxStandardFrame == sender as CheckBox) {
                     this.mCheckBoxExtendedFrame.Checked = false;
                 }
                 else {
