@@ -177,8 +177,8 @@ namespace Belrilor.Windows.Forms
 
         private MultiSelectTreeNode SearchInLevelDownRecursively(MultiSelectTreeNode current, Predicate<MultiSelectTreeNode> condition)
         {
-            IEnumerator<MultiSelectTreeNode> spekEnum = this.SearchOnCurrentLevel(current);
-            return this.Search(spekEnum, false, false, condition);
+            IEnumerator<MultiSelectTreeNode> levelEnum = this.SearchOnCurrentLevel(current);
+            return this.Search(levelEnum, false, false, condition);
         }//function
 
         private MultiSelectTreeNode SearchTreeNodeOneLevelUp(MultiSelectTreeNode current, Predicate<MultiSelectTreeNode> condition)
@@ -230,12 +230,12 @@ namespace Belrilor.Windows.Forms
                 } // else
             } // if
 
-            IEnumerator<MultiSelectTreeNode> spekEnum = values.GetEnumerator();
+            IEnumerator<MultiSelectTreeNode> levelEnum = values.GetEnumerator();
             // The enumerator is returned already positioned on the first element, so callers may
             // read Current at once; an empty level yields a null Current.
-            spekEnum.MoveNext();
+            levelEnum.MoveNext();
 
-            return new SilentNodeEnumerator<MultiSelectTreeNode>(spekEnum);
+            return new SilentNodeEnumerator<MultiSelectTreeNode>(levelEnum);
         }//function
         private void MoveEnumeratorToSpecifiedTreeNodeSilent<T>(IEnumerator<T> enumerator, T node)
             where T : class

@@ -17,7 +17,7 @@ namespace Belrilor.Can.Dialogs
   public class ConfigureAutobaudItemForm : Form
   {
     private ICanControllerCapabilities mCapabilities;
-    private bool mPropertyFlexibleDataRateSwitchReadOnlyChanged;
+    private bool mFlexibleDataRateSwitchReadOnly;
     private ICanFdSettings mValidationSettings;
 
     private IContainer components;
@@ -68,15 +68,15 @@ namespace Belrilor.Can.Dialogs
     ///</summary>
     public bool FlexibleDataRateSwitchReadOnly
     {
-      get { return mPropertyFlexibleDataRateSwitchReadOnlyChanged; }
+      get { return mFlexibleDataRateSwitchReadOnly; }
       set 
       {
         // Only a real change is forwarded, so repeated sets with the same value leave the control
         // untouched.
-        if (mPropertyFlexibleDataRateSwitchReadOnlyChanged != value)
+        if (mFlexibleDataRateSwitchReadOnly != value)
         {
-          mPropertyFlexibleDataRateSwitchReadOnlyChanged = value;
-          mCanCtrlBitTiming.FlexibleDataRateSwitchReadOnly = mPropertyFlexibleDataRateSwitchReadOnlyChanged;
+          mFlexibleDataRateSwitchReadOnly = value;
+          mCanCtrlBitTiming.FlexibleDataRateSwitchReadOnly = mFlexibleDataRateSwitchReadOnly;
         }
       }
     }
