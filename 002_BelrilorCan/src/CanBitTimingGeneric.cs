@@ -327,9 +327,9 @@ namespace Belrilor.Can
       CanBitTimingGeneric castOther = other as CanBitTimingGeneric;
       if (castOther != null)
       {
-        // The result is positive when this bitrate is lower than the other's, so a sort puts
-        // higher bitrates first. Example: this 125000 and other 500000 gives 375000.
-        ret = (int)(other.CalculatedBitsPerSecond - this.CalculatedBitsPerSecond);
+        // The result is negative when this bitrate is lower than the other's, so a sort puts
+        // lower bitrates first. Example: this 125000 and other 500000 gives -375000.
+        ret = (int)(this.CalculatedBitsPerSecond - other.CalculatedBitsPerSecond);
       }
       return (ret);
     }

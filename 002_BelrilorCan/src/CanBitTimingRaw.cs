@@ -560,9 +560,9 @@ namespace Belrilor.Can
 			{
 				return -1;
 			}
-			// Orders by bit rate only, higher rates first. The difference is truncated to int, so
+			// Orders by bit rate only, lower rates first. The difference is truncated to int, so
 			// two timings less than 1 bit/s apart compare as equal.
-			return (int)(other.CalculatedBitsPerSecond - CalculatedBitsPerSecond);
+			return (int)(CalculatedBitsPerSecond - other.CalculatedBitsPerSecond);
 		}
 
 		#endregion

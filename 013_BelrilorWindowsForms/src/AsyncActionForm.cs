@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 using System.ComponentModel;
@@ -162,14 +163,10 @@ namespace Belrilor.Windows.Forms
                 }
                 catch (Exception ex)
                 {
+                    // With catching disabled the timer throws the exception again on the UI
+                    // thread once it has closed the form; thrown here, on a pool thread, it
+                    // would end the process.
                     this.ActionException = ex;
-                    if (!_catchException)
-                    {
-                        // With catching disabled the exception is rethrown on a pool thread, so
-                        // _actionFinished is not set and the timer never closes the form.
-                        // ActionException is still assigned first.
-                        throw;
-                    }
                 }
                 finally
                 {
@@ -178,7 +175,6 @@ namespace Belrilor.Windows.Forms
                     StateObject.PropertyChanged -= OnStateObjectPropertyChanged;
                 }
 
-                // This is reached only when the action returned or its exception was swallowed.
                 _actionFinished.Set();
             };
 
@@ -234,6 +230,10 @@ namespace Belrilor.Windows.Forms
                 this.DialogResult = (this.ActionException == null) ? DialogResult.OK : DialogResult.Abort;
 
                 this.Close();
+                if (!_catchException && this.ActionException != null)
+                {
+                    ExceptionDispatchInfo.Capture(this.ActionException).Throw();
+                }
             }
         }
 

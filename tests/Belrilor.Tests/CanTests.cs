@@ -351,6 +351,7 @@ namespace Belrilor.Tests
             var locked = new CanBitTimingRaw(Sja1000Can.Instance, false, 2, 13, 2, 1, 0, true);
             Assert.Same(locked, locked.Clone());
             Assert.Throws<InvalidOperationException>(() => locked.TimeSegment1 = 12);
+            Assert.True(locked < new CanBitTimingRaw(Sja1000Can.Instance, false, false));
             Assert.Equal(1000000.0, new CanBitTimingRaw(Sja1000Can.Instance, false, false).CalculatedBitsPerSecond);
         }
 
@@ -362,6 +363,7 @@ namespace Belrilor.Tests
             Assert.NotSame(timing, copy);
             Assert.True(timing.Equals(copy));
             Assert.Equal("250 kbit/s", copy.Name);
+            Assert.True(new CanBitTimingGeneric(125000, 13, 2, 1, false) < timing);
 
             copy.TimeSegment2 = 1;
             Assert.Equal(1, copy.SynchronizationJumpWidth);

@@ -455,6 +455,12 @@ namespace Belrilor.Tests
             views.ApplySort(TypeDescriptor.GetProperties(typeof(DeviceView))["Name"], ListSortDirection.Ascending);
             Assert.Equal(new[] { "a", "b" }, views.Select(view => view.Name));
             views.Dispose();
+
+            views = new[] { "b", null, "a" }.RepresentEnumeration<string, DeviceView>((name, parent) => new DeviceView(name))
+                .OnCommit((addedItems, removedItems) => { }).ByViewModel();
+            views.ApplySort(TypeDescriptor.GetProperties(typeof(DeviceView))["Name"], ListSortDirection.Ascending);
+            Assert.Equal(new[] { null, "a", "b" }, views.Select(view => view.Name));
+            views.Dispose();
         }
 
         [Fact]

@@ -312,6 +312,14 @@ namespace Belrilor.Tests
                 Assert.Null(form.ActionException);
                 Assert.Equal(1, runs);
             }
+
+            // Not caught, the exception leaves the closed form on the UI thread (Mono's timer
+            // hands it out of ShowDialog) instead of ending the process from a pool thread.
+            using (var form = new AsyncActionForm("Failing", state => { throw failure; }, false))
+            {
+                Assert.Same(failure, Record.Exception(() => form.ShowDialog()));
+                Assert.Equal(DialogResult.Abort, form.DialogResult);
+            }
         }
 
         /// <summary>

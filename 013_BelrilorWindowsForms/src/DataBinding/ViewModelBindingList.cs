@@ -285,7 +285,7 @@ namespace Belrilor.Windows.Forms.DataBinding
                 throw new ArgumentException(DataBinding_Resources.PropertyNotReadable);
 
             // The property type must implement IComparable because the comparison casts both
-            // values to it. A null property value on the left-hand row would throw in CompareTo.
+            // values to it. Comparer.Default sorts a null property value before any other.
             if (!typeof(IComparable).IsAssignableFrom(propertyInfo.PropertyType))
                 throw new ArgumentException(DataBinding_Resources.PropertyTypeNotComparable);
 
@@ -297,7 +297,7 @@ namespace Belrilor.Windows.Forms.DataBinding
             {
                 var x = (IComparable) propertyInfo.GetValue(left);
                 var y = (IComparable) propertyInfo.GetValue(right);
-                return x.CompareTo(y);
+                return Comparer.Default.Compare(x, y);
             };
 
             ApplySortInternal(true);
