@@ -450,13 +450,7 @@ namespace Belrilor.Tests
             Assert.Equal(5, constant.Value);
             Assert.True(constant.IsReadOnly);
 
-            var views = new[] { "b", "a" }.RepresentEnumeration<string, DeviceView>((name, parent) => new DeviceView(name))
-                .OnCommit((addedItems, removedItems) => { }).ByViewModel();
-            views.ApplySort(TypeDescriptor.GetProperties(typeof(DeviceView))["Name"], ListSortDirection.Ascending);
-            Assert.Equal(new[] { "a", "b" }, views.Select(view => view.Name));
-            views.Dispose();
-
-            views = new[] { "b", null, "a" }.RepresentEnumeration<string, DeviceView>((name, parent) => new DeviceView(name))
+            var views = new[] { "b", null, "a" }.RepresentEnumeration<string, DeviceView>((name, parent) => new DeviceView(name))
                 .OnCommit((addedItems, removedItems) => { }).ByViewModel();
             views.ApplySort(TypeDescriptor.GetProperties(typeof(DeviceView))["Name"], ListSortDirection.Ascending);
             Assert.Equal(new[] { null, "a", "b" }, views.Select(view => view.Name));
